@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class LevelAssetHandler : MonoBehaviour {
+	public bool iscleared;
+	public LevelAssetHandler(){
+		
+	}
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	/// <summary>
+	/// Returns the stored flag as is.
+	/// </summary>
+	public bool IsAssetCleared ()
+	{
+		return iscleared;
+	}
+
+	public void SetAssetCleared (bool x)
+	{
+		if(x == true)
+		{
+			iscleared = false;
+		}
+		else
+			iscleared = true;
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
