@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using FBKit;
+using MonetizationHelper;
 
 /// <summary>
 /// Table row for the high-score board; it reads Name, Score, UserId, Rank and Picture from its JSON

@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using FBKit;
+using MonetizationHelper;
 
 /// <summary>
 /// Friend-list row; each instance also watches clicks on the AcceptBtn and InviteBtn objects in the

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using FBKit;
+using MonetizationHelper;
 
 [Serializable]
 public class Maskdata
@@ -199,6 +200,7 @@ public class FBTableViewDelegate : CTableViewDelegate
 				rowJSONObject.AddField("textField4", string.Empty ); 
 				rowJSONObject.AddField("Scored",  0); 
 				rowJSONObject.AddField("textField3", string.Empty);
+				rowJSONObject.AddField("Picture", string.Empty);
 				
 				this._TableView.addCellOfType(0,rowJSONObject.print());
 				this._TableView.addCellOfType(0,rowJSONObject.print());

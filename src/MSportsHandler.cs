@@ -53,22 +53,26 @@ public class MSportsHandler : MonoBehaviour {
 	public void mSportsInit()
 	{
 		Debug.Log("Calling MSportsUnity.Init");
+		MSportsUnity.Init();
 	}
 
 	public void mSportsShow()
 	{
 		Debug.Log("Calling MSportsUnity.Show");
+		MSportsUnity.Show();
 	}
 
 	public void mSportsGameStarted()
 	{
 		Debug.Log("Calling MSportsUnity.GameStarted");
+		MSportsUnity.GameStarted();
 	}
 	
 	public void mSportsPostScore(int pTotalScore)
 	{
 		Debug.Log("Calling MSportsUnity.PostScore");
 		score = pTotalScore;
+		MSportsUnity.PostScore(score);
 	}
 
 	public void MSportsPlay()
@@ -121,6 +125,7 @@ public class MSportsHandler : MonoBehaviour {
 	
 	public void DeInit()
 	{
+		MSportsUnity.DeInit();
 	}
 
 	public void LoadScene()
@@ -163,6 +168,7 @@ public class MSportsHandler : MonoBehaviour {
 
 	public void ShowGUI()
 	{
+		mSportsShow();
 	}
 
 	public void MSportsPostScore()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using FBKit;
+using Facebook.Unity;
 
 /// <summary>
 /// Keeps the signed-in user and their friends, split by whether each friend has the app, and
@@ -17,6 +18,8 @@ public class OnlineSocialHandler : MonoBehaviour {
 	public UserData Current_User_Data = new UserData ();
 	string mstrPermissions = "email,publish_actions";
 	public string ApiQuery = string.Empty;
+	// The address pinged to check the connection.
+	public string PingAddress = "74.125.224.72";
 
 	void Start() {
 		mgoOnlineSocialHandler = this.gameObject;	
@@ -36,6 +39,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 	}
 
 	public void CallFBInit() {
+		FB.Init (OnInitComplete, OnHideUnity);
 	}
 
 	void OnInitComplete() {
@@ -57,12 +61,34 @@ public class OnlineSocialHandler : MonoBehaviour {
 
 	void CallFBLogin() {
 		Debug.Log ("==Log In==");
+		FB.Login (mstrPermissions, LoginCallBack);
 	}	
 
+	void LoginCallBack(FBResult result) {
+		if (result.Error != null) {
+			OnlineInterfaceHandler.Instance.Receiver (result.Error, eONLINE_REQ_TYPE.LOGIN, null);
+			return;
+		}
+		PlayerPrefs.SetInt ("LoggedInStatus", 2);
+		GetUserInfo ();
+	}
+
 	public void GetUserInfo() {
+		ApiQuery = "me?fields=id,name,picture";
+		FB.API (ApiQuery, HttpMethod.GET, delegate (FBResult result) {
+			JSONObject j = new JSONObject (result.Text);
+			Current_User_Data._UserId = j.GetField ("id").str;
+			Current_User_Data._UserName = j.GetField ("name").str;
+			Current_User_Data._UserImageURL = j.GetField ("picture").GetField ("data").GetField ("url").str.Replace ("\\", string.Empty);
+			GetFriendsInfo ();
+		});
 	}
 
 	public void GetFriendsInfo() {
+		ApiQuery = "me?fields=friends";
+		FB.API (ApiQuery, HttpMethod.GET, delegate (FBResult result) {
+			SetFriendsCategorization (result.Text);
+		});
 	}
 
 	/// <summary>
@@ -100,11 +126,10 @@ public class OnlineSocialHandler : MonoBehaviour {
 					LocalFriendData._UserName = s.GetField ("name").str;
 					LocalFriendData._UserImageURL = s.GetField ("picture").GetField ("data").GetField ("url").str;
 
-					// Splits the URL on backslashes and joins the first five pieces, e.g.
-					// "a\b\c\d\e" becomes "abcde". With fewer than four backslashes the indexing
-					// throws.
+					// Drops the backslashes that escape the URL's slashes, e.g. "https:\/\/a" becomes
+					// "https://a".
 					string[] strKeyToValue = LocalFriendData._UserImageURL.Split('\\');
-					LocalFriendData._UserImageURL = strKeyToValue[0] + strKeyToValue[1] + strKeyToValue[2] + strKeyToValue[3] + strKeyToValue[4];
+					LocalFriendData._UserImageURL = string.Concat (strKeyToValue);
 					LocalFriendData._UserScore = 0;
 					App_FriendsList_Data.Add (LocalFriendData);
 				}
@@ -114,7 +139,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 					LocalFriendData._UserImageURL = s.GetField ("picture").GetField ("data").GetField ("url").str.ToString();
 
 					string[] strKeyToValue = LocalFriendData._UserImageURL.Split('\\');
-					LocalFriendData._UserImageURL = strKeyToValue[0] + strKeyToValue[1] + strKeyToValue[2] + strKeyToValue[3] + strKeyToValue[4];
+					LocalFriendData._UserImageURL = string.Concat (strKeyToValue);
 					LocalFriendData._UserScore = 0;
 					Non_App_FriendsList_Data.Add (LocalFriendData);
 				}
@@ -135,6 +160,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 	public void CallLogOut() {
 		// Status 0 makes the next init start a fresh login.
 		PlayerPrefs.SetInt ("LoggedInStatus", 0);
+		FB.LogOut ();
 		OnlineInterfaceHandler.Instance.Receiver ("Logged Out", eONLINE_REQ_TYPE.LOGOUT , null);
 
 		while (App_FriendsList_Data.Count > 0) {
@@ -165,7 +191,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 		float maxTime = 2;
 		bool thereIsConnection = true;
 		while (thereIsConnection) {
-			Ping testPing = new Ping ("74.125.224.72");
+			Ping testPing = new Ping (PingAddress);
 			timeTaken = 0;
 			while (!testPing.isDone) {
 				timeTaken += Time.deltaTime;
@@ -205,7 +231,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 		float maxTime = 2;
 		bool thereIsConnection = true;
 		while (thereIsConnection) {
-			Ping testPing = new Ping ("74.125.224.72");
+			Ping testPing = new Ping (PingAddress);
 			timeTaken = 0;
 			while (!testPing.isDone) {
 				timeTaken += Time.deltaTime;
@@ -252,6 +278,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 			if (j.GetField ("maxRecipients").str != string.Empty) {
 				maxReipientsInt = int.Parse (maxRecipients);
 			}
+			FB.AppRequest (msg, friendIds, filter, maxReipientsInt, dataStr, dest);
 		}
 		catch (System.Exception e) {
 			Debug.Log (e.ToString());
@@ -264,6 +291,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 			OnlineInterfaceHandler.Instance.Receiver ("Share", eONLINE_REQ_TYPE.SHARE_ON_WALL, null);
 
 			JSONObject j = new JSONObject (str);
+			FB.Feed (j.GetField ("link").str, j.GetField ("linkName").str, j.GetField ("linkCaption").str, j.GetField ("linkDescription").str);
 		}
 		catch (System.Exception e) {
 			Debug.Log (e.ToString());
@@ -292,6 +320,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 		var wwwForm = new WWWForm();
 		wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");
 		wwwForm.AddField("message", "herp derp.  I did a thing!  Did I do this right?");
+		FB.API ("me/photos", HttpMethod.POST, null, wwwForm);
 	}
 
 
@@ -307,7 +336,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 		float maxTime = 2;
 		bool thereIsConnection = true;
 		while (thereIsConnection) {
-			Ping testPing = new Ping ("74.125.224.72");
+			Ping testPing = new Ping (PingAddress);
 			timeTaken = 0;
 			while (!testPing.isDone) {
 				timeTaken += Time.deltaTime;

@@ -43,6 +43,7 @@ public class TestOnline : MonoBehaviour {
 				tListData.AddField("UserId",data[i]._UserId);
 				tListData.AddField("Score",data[i]._UserScore.ToString ());
 				tListData.AddField("Installed",true);
+				tListData.AddField("Rank",data[i]._UserRank.ToString ());
 				
 				tData.list.Add(tListData);
 

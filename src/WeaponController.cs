@@ -20,7 +20,7 @@ public class WeaponController : MonoBehaviour
         {
             if (isBoss)
             {
-                InvokeRepeating("ChainFire", delay, fireRate);
+                if (!IsInvoking()) InvokeRepeating("ChainFire", delay, fireRate);
 
             }
             else

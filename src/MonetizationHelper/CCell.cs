@@ -42,6 +42,16 @@ namespace MonetizationHelper{
 		public GameObject _ImageField2;
 
 		public string _UserData;
+
+		public Color _TextField1Color;
+		public Color _TextField2Color;
+		public Color _TextField3Color;
+		public Color _TextField4Color;
+		public Texture _ImageFieldTexture2;
+
+		public string _CellUserId;
+		public string _CellUserImgUrl;
+		public GameObject _TableViewCam;
 	
 		// Use this for initialization
 		void Start ()
@@ -54,6 +64,12 @@ namespace MonetizationHelper{
 		public virtual void initializeWithJSONString(string pJSONString)
 		{
 			_UserData = pJSONString;
+		}
+
+		public virtual void initializeWithJSONString(string pJSONString, GameObject pTableViewCam)
+		{
+			_TableViewCam = pTableViewCam;
+			initializeWithJSONString(pJSONString);
 		}
 
 		public virtual void refreshData()

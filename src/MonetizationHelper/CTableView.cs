@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +21,40 @@ namespace MonetizationHelper{
 		public float _CellSpacingBottom;
 		public Vector2 _CellSize;
 		public Vector3 _Offset;
+	}
+
+	public class CTableView : MonoBehaviour
+	{
+		public CellDataStruct[] _CellTypes;
+		public GameObject _TableViewCam;
+
+		List<GameObject> mCells = new List<GameObject>();
+		float mHeight;
+
+		/// <summary>
+		/// Adds a cell of that type below the others and hands it its JSON row and the table camera.
+		/// </summary>
+		public void addCellOfType(int pType, string pJSONString)
+		{
+			CellDataStruct tCellData = _CellTypes[pType];
+			GameObject tCell = (GameObject)Instantiate(tCellData._CellPrefab);
+			tCell.transform.parent = transform;
+			mHeight += tCellData._CellSpacingTop;
+			tCell.transform.localPosition = tCellData._Offset + new Vector3(0, -mHeight, 0);
+			mHeight += tCellData._CellSize.y + tCellData._CellSpacingBottom;
+			mCells.Add(tCell);
+			tCell.GetComponent<CCell>().initializeWithJSONString(pJSONString, _TableViewCam);
+		}
+
+		public void Clear()
+		{
+			foreach (GameObject tCell in mCells)
+			{
+				Destroy(tCell);
+			}
+			mCells.Clear();
+			mHeight = 0;
+		}
 	}
 
 	public class CTableViewDelegate: MonoBehaviour{

@@ -1,0 +1,10 @@
+public enum ParticleEffectType
+{
+	celebration,
+	Goal,
+	PoleHittingLeft,
+	PoleHittingRight,
+	waveParticle,
+	powerUpParticle,
+	barHittingEffect
+}

@@ -1,0 +1,4 @@
+public class ScoreData {
+	public string _ScoreUserId;
+	public int _Score;
+}

@@ -1,0 +1,185 @@
+// Stand-in for the Unity engine: Time, Input, Screen, Application, scenes, PlayerPrefs, Resources, Debug, layers and attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		static float sScale = 1;
+		static double sTime, sUnscaled;
+		public static float time => (float)sTime;
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime => (float)sUnscaled;
+		public static float realtimeSinceStartup => unscaledTime;
+		public static int frameCount { get; private set; }
+		public static float timeScale { get => sScale; set => sScale = Math.Max(0, value); }
+		internal static void Reset() { sTime = sUnscaled = 0; deltaTime = 0; frameCount = 0; sScale = 1; }
+		internal static void Advance()
+		{
+			frameCount++;
+			deltaTime = EngineHost.FrameTime * sScale;
+			sTime += 0.02 * sScale;
+			sUnscaled += 0.02;
+		}
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position, deltaPosition;
+		public TouchPhase phase;
+		public int tapCount;
+	}
+
+	public static class Input
+	{
+		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
+		internal static Vector2 mouse;
+		internal static bool held, down, up;
+		internal static Touch[] touchList = new Touch[0];
+		internal static void Reset() { keysDown.Clear(); axes.Clear(); mouse = Vector2.zero; held = down = up = false; touchList = new Touch[0]; }
+		internal static void EndFrame() { keysDown.Clear(); down = up = false; touchList = new Touch[0]; }
+
+		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+		public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
+		public static bool GetMouseButton(int button) => button == 0 && held;
+		public static bool GetMouseButtonDown(int button) => button == 0 && down;
+		public static bool GetMouseButtonUp(int button) => button == 0 && up;
+		public static Vector3 mousePosition => mouse;
+		public static int touchCount => touchList.Length;
+		public static Touch GetTouch(int index) => touchList[index];
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu = 319,
+		Mouse0 = 323, Mouse1, Mouse2
+	}
+
+	public static class Screen
+	{
+		public static int width = 800, height = 480;
+	}
+
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
+		Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+	}
+
+	public static class Application
+	{
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static int loadedLevel { get; internal set; } = -1;
+		public static string loadedLevelName => EngineHost.SceneName(loadedLevel);
+		public static int targetFrameRate = -1;
+		public static bool runInBackground;
+		public static void LoadLevel(int index) => EngineHost.RequestScene(index);
+		public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
+		public static void Quit() => EngineHost.Quit();
+	}
+
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, object> sPrefs = new Dictionary<string, object>();
+		public static bool HasKey(string key) => sPrefs.ContainsKey(key);
+		public static void DeleteKey(string key) => sPrefs.Remove(key);
+		public static void DeleteAll() => sPrefs.Clear();
+		public static void Save() { }
+		public static void SetInt(string key, int value) => sPrefs[key] = value;
+		public static void SetFloat(string key, float value) => sPrefs[key] = value;
+		public static void SetString(string key, string value) => sPrefs[key] = value;
+		public static int GetInt(string key, int defaultValue = 0) => sPrefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+		public static float GetFloat(string key, float defaultValue = 0) => sPrefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+		public static string GetString(string key, string defaultValue = "") => sPrefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; } = "";
+		public byte[] bytes { get; internal set; } = new byte[0];
+	}
+
+	public static class Resources
+	{
+		// Reads the game's shipped Resources folder next to the build.
+		public static Object Load(string path) => Load(path, typeof(TextAsset));
+		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+		public static Object Load(string path, Type type)
+		{
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
+			string name = Path.GetFileName(path);
+			if (!Directory.Exists(dir)) return null;
+			foreach (var f in Directory.GetFiles(dir))
+			{
+				if (Path.GetFileNameWithoutExtension(f) != name && Path.GetFileName(f) != name) continue;
+				var bytes = File.ReadAllBytes(f);
+				if (type == typeof(Texture2D) || type == typeof(Texture))
+				{
+					var t = new Texture2D(2, 2) { name = name };
+					t.LoadImage(bytes);
+					return t;
+				}
+				if (type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset { name = name, bytes = bytes, text = System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') };
+			}
+			return null;
+		}
+	}
+
+	public static class Debug
+	{
+		public static bool isDebugBuild => true;
+		public static void Log(object message)
+		{
+			string s = message == null ? "Null" : message.ToString();
+			Console.WriteLine(s);
+			EngineHost.Logged.Add(s);
+		}
+		public static void Log(object message, Object context) => Log(message);
+		public static void LogWarning(object message) => Log(message);
+		public static void LogWarning(object message, Object context) => Log(message);
+		public static void LogError(object message) => Log(message);
+		public static void LogError(object message, Object context) => Log(message);
+	}
+
+	public struct LayerMask
+	{
+		internal static List<string> user = new List<string>();
+		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+		public int value;
+		public static int NameToLayer(string name)
+		{
+			int i = Array.IndexOf(builtIn, name);
+			if (i >= 0 && name != null) return i;
+			i = user.IndexOf(name);
+			return i >= 0 ? 8 + i : -1;
+		}
+		public static implicit operator int(LayerMask m) => m.value;
+		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+	}
+
+	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public static class SceneManager
+	{
+		public static void LoadScene(string name)
+		{
+			int i = EngineHost.SceneIndex(name);
+			if (i < 0) Debug.LogError("Scene '" + name + "' couldn't be loaded: not in the build");
+			else EngineHost.RequestScene(i);
+		}
+		public static void LoadScene(int index) => EngineHost.RequestScene(index);
+	}
+}

@@ -1,0 +1,248 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using FBKit;
+using MonetizationHelper;
+using UnityEngine;
+using Xunit;
+
+public class LocalScoreTests : EngineTest
+{
+	const string Boards = "{\"D\":{\"Data\":[{\"Score\":70,\"Rank\":0,\"Date\":\"old\"}],\"EntryCount\":3,\"Descending\":true},"
+		+ "\"A\":{\"Data\":[],\"EntryCount\":2,\"Descending\":false}}";
+
+	static int[] Scores (string pBoard, out JSONObject pData)
+	{
+		pData = new JSONObject (ScoreHandler.Instance.GetScoreDataFor (pBoard)).GetField ("Data");
+		return pData.list.Cast<JSONObject> ().Select (e => (int)e.GetField ("Score").n).ToArray ();
+	}
+
+	[Fact]
+	public void DefaultLoadsAndIsSavedSavedCopyWinsClearGoesBack ()
+	{
+		ScoreHandler.InstanceDestroyed ();
+		Assert.Contains ("\"HighScores\"", ScoreHandler.Instance.ScoreData);
+		Assert.Equal (ScoreHandler.Instance.ScoreData, PlayerPrefs.GetString ("ScoreHandlerData"));
+
+		PlayerPrefs.SetString ("ScoreHandlerData", Boards);
+		Object.Destroy (ScoreHandler.Instance.gameObject);
+		EngineHost.Step ();
+		Assert.Equal (string.Empty, ScoreHandler.Instance.GetScoreDataFor ("HighScores"));
+		Assert.NotEqual (string.Empty, ScoreHandler.Instance.GetScoreDataFor ("D"));
+
+		ScoreHandler.Instance.ClearAllScores ();
+		Assert.Equal (string.Empty, ScoreHandler.Instance.GetScoreDataFor ("D"));
+		Assert.Contains ("\"HighScores\"", PlayerPrefs.GetString ("ScoreHandlerData"));
+	}
+
+	[Fact]
+	public void PostScoreOrdersCapsAndSaves ()
+	{
+		ScoreHandler.InstanceDestroyed ();
+		ScoreHandler.Instance.InitializeLeaderboards (Boards);
+		JSONObject tData;
+		foreach (int tScore in new[] { 50, 90, 70 })
+			ScoreHandler.Instance.PostScore (tScore, "D");
+		Assert.Equal (new[] { 90, 70, 70 }, Scores ("D", out tData));
+		Assert.Equal ("\"old\"", ((JSONObject)tData.list[2]).GetField ("Date").print ());
+
+		foreach (int tScore in new[] { 5, 3, 9 })
+			ScoreHandler.Instance.PostScore (tScore, "A");
+		Assert.Equal (new[] { 3, 5 }, Scores ("A", out tData));
+		Assert.Equal (ScoreHandler.Instance.ScoreData, PlayerPrefs.GetString ("ScoreHandlerData"));
+
+		ScoreHandler.Instance.PostScore (1, "Nope");
+		Assert.True (Logged ("This leaderBoard has yet to be registered"));
+	}
+
+	[Fact]
+	public void AchievementsClampSaveAndReset ()
+	{
+		AchHandler.InstanceDestroyed ();
+		AchHandlerImplementation tAch = AchHandler.Instance;
+		System.Func<double> tSaved = () => new JSONObject (PlayerPrefs.GetString ("AchievementHandlerData")).GetField ("FirstGoal").GetField ("Percentage").n;
+
+		tAch.SetPercentageAchieved ("FirstGoal", 130);
+		Assert.Equal (100, tSaved ());
+		tAch.AddPercentageAchieved ("FirstGoal", -150);
+		Assert.Equal (0, tSaved ());
+		tAch.AddPercentageAchieved ("FirstGoal", 40);
+		Assert.Equal (40, tSaved ());
+		tAch.SetPercentageAchieved ("Nope", 5);
+		Assert.True (Logged ("This achievement has yet to be registered"));
+
+		tAch.ClearAchievements ();
+		Assert.Equal (0, tSaved ());
+	}
+
+	[Fact]
+	public void JSONObjectExtEncodesAndDecodes ()
+	{
+		CultureInfo tCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try
+		{
+			var tDict = new Dictionary<string, object> { { "s", "hi" }, { "b", true }, { "n", 1.5 }, { "l", new ArrayList { 2, "two", false } } };
+			string tText = JSONObjectExt.encode (tDict);
+			Assert.Equal ("{\"s\":\"hi\",\"b\":true,\"n\":1.5,\"l\":[2,\"two\",false]}", tText);
+			JSONObject tBack = JSONObjectExt.decode (tText);
+			Assert.Equal ("hi", tBack.GetField ("s").str);
+			Assert.Equal (1.5, tBack.GetField ("n").n);
+			Assert.Equal (2, ((JSONObject)tBack.GetField ("l").list[0]).n);
+			Assert.Null (tBack.GetField ("x"));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = tCulture;
+		}
+	}
+
+	[Fact]
+	public void JSONTextInStringFieldsAndEscapesSurvive ()
+	{
+		JSONObject tDialog = new JSONObject ();
+		tDialog.AddField ("filters", "[\"all\",\"app_users\"]");
+		tDialog.AddField ("url", new JSONObject ("{\"u\":\"https:\\/\\/pics\\/a.png\"}").GetField ("u").str);
+		JSONObject tBack = new JSONObject (tDialog.print ());
+		Assert.Equal ("[\\\"all\\\",\\\"app_users\\\"]", tBack.GetField ("filters").str);
+		Assert.Equal ("https:\\/\\/pics\\/a.png", tBack.GetField ("url").str);
+		Assert.Throws<System.FormatException> (() => new JSONObject ("{\"a\":[1,}"));
+	}
+}
+
+public class TableViewTests : EngineTest
+{
+	const string Rows = "[{\"Name\":\"Ann\",\"Score\":\"120\",\"UserId\":\"friend1\",\"Image\":\"\",\"Rank\":\"1\"},"
+		+ "{\"Name\":\"Bob\",\"Score\":\"80\",\"UserId\":\"friend2\",\"Image\":\"\",\"Rank\":\"2\"}]";
+
+	CTableView mTable;
+	FBTableViewDelegate mDelegate;
+
+	static TextMesh Part (GameObject pParent, string pName, Vector3 pPosition)
+	{
+		GameObject tPart = new GameObject (pName);
+		tPart.transform.parent = pParent.transform;
+		tPart.transform.localPosition = pPosition;
+		tPart.AddComponent<MeshRenderer> ();
+		return tPart.AddComponent<TextMesh> ();
+	}
+
+	static MonetizationHelper.CellDataStruct Cell<T> (string pName) where T : CCell
+	{
+		GameObject tPrefab = EngineHost.CreatePrefab (pName);
+		T tCell = tPrefab.AddComponent<T> ();
+		tCell._Textfield1 = Part (tPrefab, "Text1", Vector3.zero);
+		tCell._Textfield2 = Part (tPrefab, "Text2", Vector3.zero);
+		tCell._Textfield3 = Part (tPrefab, "Text3", Vector3.zero);
+		tCell._ImageField1 = Part (tPrefab, "Picture", Vector3.zero).gameObject;
+		Part (tPrefab, "AcceptBtn", new Vector3 (2, 0, 0)).gameObject.AddComponent<BoxCollider> ();
+		Part (tPrefab, "InviteBtn", new Vector3 (4, 0, 0)).gameObject.AddComponent<BoxCollider> ();
+		return new MonetizationHelper.CellDataStruct { _CellPrefab = tPrefab, _CellSpacingTop = 0.5f, _CellSize = new Vector2 (10, 2) };
+	}
+
+	void BuildTable (string pCached)
+	{
+		if (pCached != null)
+			PlayerPrefs.SetString ("Board", pCached);
+		EngineHost.RegisterScene ("Table", () =>
+		{
+			GameObject tCam = new GameObject ("TableCam");
+			Camera tCamera = tCam.AddComponent<Camera> ();
+			tCamera.orthographic = true;
+			tCamera.orthographicSize = 5;
+			tCam.transform.position = new Vector3 (0, 0, -10);
+			GameObject tTable = new GameObject ("Table");
+			mTable = tTable.AddComponent<CTableView> ();
+			mTable._TableViewCam = tCam;
+			mTable._CellTypes = new[] { Cell<CFBCell> ("ScoreCell"), Cell<CFBFriendListCell> ("FriendCell") };
+			mDelegate = tTable.AddComponent<FBTableViewDelegate> ();
+			mDelegate._OfflineCapability = true;
+			mDelegate._StorageName = "Board";
+			mDelegate.JSONString = "[]";
+		});
+		Load ("Table");
+	}
+
+	T[] Cells<T> () where T : CCell
+	{
+		EngineHost.Step ();
+		return mTable.GetComponentsInChildren<T> ();
+	}
+
+	[Fact]
+	public void FillCachesAndBuildsEachKindOfRow ()
+	{
+		BuildTable (null);
+		mDelegate.FillTableViewWithData (Rows, 0);
+		Assert.Equal (Rows, PlayerPrefs.GetString ("Board"));
+		CFBCell[] tCells = Cells<CFBCell> ();
+		Assert.Equal (2, tCells.Length);
+		Assert.True (tCells[1].transform.position.y < tCells[0].transform.position.y);
+
+		mDelegate.FillTableViewWithData (Rows, 1);
+		Assert.Empty (Cells<CFBCell> ());
+		Assert.Equal ("Bob", Cells<CFBFriendListCell> ()[1]._Textfield1.text);
+		Assert.Equal ("80", Cells<CFBFriendListCell> ()[1]._Textfield2.text);
+
+		mDelegate.FillTableViewWithData ("", 0);
+		Assert.Equal (2, Cells<CFBFriendListCell> ().Length);
+		Assert.Equal (Rows, PlayerPrefs.GetString ("Board"));
+
+		mDelegate.OnReceivedData ("", 0);
+		Assert.Equal (6, Cells<CFBCell> ().Length);
+		Assert.Equal ("[]", PlayerPrefs.GetString ("Board"));
+	}
+
+	[Fact]
+	public void InitRefillsFromCache ()
+	{
+		BuildTable (Rows);
+		Assert.Equal (2, Cells<CFBCell> ().Length);
+	}
+
+	[Fact]
+	public void ScoreCellShowsRowAndLoadsPictureOrKeepsOldOne ()
+	{
+		string tFile = Path.Combine (Path.GetTempPath (), "monetization-pic.png");
+		File.WriteAllBytes (tFile, new Texture2D (3, 3).EncodeToPNG ());
+		BuildTable (null);
+		string tRows = "[{\"Name\":\"Ann\",\"Score\":\"120\",\"UserId\":\"friend1\",\"Image\":\"file://" + tFile + "\",\"Rank\":\"1\"},"
+			+ "{\"Name\":\"Bob\",\"Score\":\"80\",\"UserId\":\"friend2\",\"Image\":\"file:///no/such/pic.png\",\"Rank\":\"2\"}]";
+		mDelegate.FillTableViewWithData (tRows, 0);
+		CFBCell[] tCells = Cells<CFBCell> ();
+		Texture tOld = new Texture2D (1, 1);
+		tCells[1]._ImageField1.GetComponent<Renderer> ().material.mainTexture = tOld;
+		Wait (1);
+
+		Assert.Equal ("Ann", tCells[0]._Textfield1.text);
+		Assert.Equal ("Score:120", tCells[0]._Textfield2.text);
+		Assert.Equal (" 1", tCells[0]._Textfield3.text);
+		Assert.Equal (3, tCells[0]._ImageField1.GetComponent<Renderer> ().material.mainTexture.width);
+		Assert.Same (tOld, tCells[1]._ImageField1.GetComponent<Renderer> ().material.mainTexture);
+	}
+
+	[Fact]
+	public void FriendButtonClickPrintsThatRowsId ()
+	{
+		BuildTable (null);
+		mDelegate.FillTableViewWithData (Rows, 1);
+		Transform tCam = GameObject.Find ("TableCam").transform;
+		Vector3 tAccept = Cells<CFBFriendListCell> ()[1].transform.Find ("AcceptBtn").position;
+		Vector3 tInvite = Cells<CFBFriendListCell> ()[0].transform.Find ("InviteBtn").position;
+
+		tCam.position = new Vector3 (tAccept.x, tAccept.y, -10);
+		EngineHost.MouseDown (new Vector2 (400, 240));
+		EngineHost.Step ();
+		Assert.Contains ("friend2", EngineHost.Logged);
+		Assert.DoesNotContain ("friend1", EngineHost.Logged);
+
+		EngineHost.MouseUp (new Vector2 (400, 240));
+		EngineHost.Step ();
+		tCam.position = new Vector3 (tInvite.x, tInvite.y, -10);
+		EngineHost.MouseDown (new Vector2 (400, 240));
+		EngineHost.Step ();
+		Assert.Contains ("friend1", EngineHost.Logged);
+	}
+}
