@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Base of the timed actions. runAction steps it every frame until it is done; an action inside
-/// another one is stepped by that one instead.
-/// </summary>
+// Base of the timed actions. runAction steps it every frame until it is done; an action inside
+// another one is stepped by that one instead.
 public class CAction : MonoBehaviour {
 	public float mDuration;
 	protected float mElapsed;
@@ -31,7 +29,7 @@ public class CAction : MonoBehaviour {
 		update(mDuration > 0 ? Mathf.Clamp01(mElapsed / mDuration) : 1);
 	}
 
-	/// pTime runs from 0 to 1 over the duration.
+	// pTime runs from 0 to 1 over the duration.
 	public virtual void update (float pTime) {
 	}
 

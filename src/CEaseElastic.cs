@@ -14,7 +14,7 @@ public class CEaseElastic : CAction {
 		mAction.startWithTarget();
 	}
 
-	/// Elastic in-out: springs away from the start, then overshoots and settles on the end.
+	// Elastic in-out: springs away from the start, then overshoots and settles on the end.
 	public override void update (float pTime) {
 		float tTime = pTime;
 		if(pTime > 0 && pTime < 1)
