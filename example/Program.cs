@@ -54,7 +54,7 @@ public static class Program
 		case "platform": EngineHost.SetPlatform ((RuntimePlatform)Enum.Parse (typeof (RuntimePlatform), a[1], true)); break;
 		case "screen": EngineHost.SetScreen (int.Parse (a[1]), int.Parse (a[2])); break;
 		case "send": Send (a); break;
-		case "show": Show (a[1]); break;
+		case "show": Show (string.Join (" ", a, 1, a.Length - 1)); break;
 		case "scene": EngineHost.LoadScene (a[1]); break;
 		case "account": Facebook.Unity.FB.UseAccount (a[1]); break;
 		default: Console.WriteLine ("Unknown command: " + a[0]); break;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,16 @@ public abstract class EngineTest
 			tObject.SendMessage (pMethod);
 		else
 			tObject.SendMessage (pMethod, pArg);
+	}
+
+	// Scene objects of that name (each found one is renamed till none is left).
+	protected static int Count (string pName)
+	{
+		var tFound = new List<GameObject> ();
+		for (GameObject g; (g = Find (pName)) != null; g.name = "")
+			tFound.Add (g);
+		tFound.ForEach (g => g.name = pName);
+		return tFound.Count;
 	}
 
 	protected static bool Logged (string pPart)

@@ -16,16 +16,6 @@ public class FreeKickTests : EngineTest
 
 	static T Get<T> (string pObject) => Find (pObject).GetComponent<T> ();
 
-	// Scene objects of that name.
-	static int Count (string pName)
-	{
-		var tFound = new List<GameObject> ();
-		for (GameObject g; (g = Find (pName)) != null; g.name = "")
-			tFound.Add (g);
-		tFound.ForEach (g => g.name = pName);
-		return tFound.Count;
-	}
-
 	static void Near (Vector3 pExpected, Vector3 pActual) => Assert.True ((pExpected - pActual).magnitude < 0.01f, pActual.ToString ());
 
 	static Vector3 RayPoint (float pX, float pY) => Camera.main.ScreenPointToRay (new Vector3 (pX, pY, 0)).GetPoint (10);

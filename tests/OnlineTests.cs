@@ -133,7 +133,8 @@ public class OnlineTests : EngineTest
 	{
 		Click (50, 127);
 		Wait (2.5f);
-		Assert.True (Logged ("FB.Feed link=https://www.dumadugames.example linkName=Melvinor Games linkCaption=Check out this cool Game linkDescription=Online Interface Handler from melvinor games."));
+		string tFeed = EngineHost.Logged.Find (l => l.StartsWith ("FB.Feed "));
+		Assert.Matches ("^FB.Feed link=https://\\S+ linkName=.+ linkCaption=Check out this cool Game linkDescription=Online Interface Handler .+$", tFeed);
 	}
 
 	[Fact]

@@ -15,16 +15,6 @@ public class ShooterTests : EngineTest
 
 	static GameController Game => GameController.instance;
 
-	// Scene objects of that name (each found one is renamed till none is left).
-	static int Count (string pName)
-	{
-		var tFound = new List<GameObject> ();
-		for (GameObject g; (g = Find (pName)) != null; g.name = "")
-			tFound.Add (g);
-		tFound.ForEach (g => g.name = pName);
-		return tFound.Count;
-	}
-
 	static int Hazards () => Count ("Asteroid(Clone)") + Count ("EnemyPlane(Clone)");
 
 	static int Bosses () => GameObject.FindGameObjectsWithTag ("Boss").Length;
