@@ -131,9 +131,8 @@ public static partial class Scenes
 
 	static GameObject Child (GameObject pParent, string pName, Vector3 pPosition)
 	{
-		GameObject tChild = new GameObject (pName);
+		GameObject tChild = Child (pParent, pName);
 		tChild.transform.position = pPosition;
-		tChild.transform.parent = pParent.transform;
 		return tChild;
 	}
 
@@ -154,7 +153,7 @@ public static partial class Scenes
 		for (int i = 0; i < pScreens.Length; i++)
 		{
 			tScreens._ScreenPrefabs[i] = EngineHost.CreatePrefab (pScreens[i]);
-			new GameObject ("Label").transform.parent = tScreens._ScreenPrefabs[i].transform;
+			Child (tScreens._ScreenPrefabs[i], "Label");
 		}
 		return tScreens;
 	}

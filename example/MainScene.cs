@@ -67,9 +67,7 @@ public static partial class Scenes
 		var tImage = tPage.AddComponent<Image> ();
 		if (pText != null)
 		{
-			var tText = new GameObject ("Text");
-			tText.AddComponent<Text> ().text = pText;
-			tText.transform.parent = tPage.transform;
+			Child (tPage, "Text").AddComponent<Text> ().text = pText;
 		}
 		tPage.SetActive (pActive);
 		return tImage;
@@ -95,8 +93,7 @@ public static partial class Scenes
 	// A child shotSpawn and the AudioSource each shot plays.
 	static Transform MakeShotSpawn (GameObject pOwner, float pZ)
 	{
-		var tSpawn = new GameObject ("shotSpawn");
-		tSpawn.transform.parent = pOwner.transform;
+		var tSpawn = Child (pOwner, "shotSpawn");
 		tSpawn.transform.localPosition = new Vector3 (0, 0, pZ);
 		pOwner.AddComponent<AudioSource> ();
 		return tSpawn.transform;

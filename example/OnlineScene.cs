@@ -15,7 +15,7 @@ public static partial class Scenes
 	static GameObject MakeTableView ()
 	{
 		var tTable = EngineHost.CreatePrefab ("TableView");
-		var tCam = OnlineChild (tTable, "TableViewCam");
+		var tCam = Child (tTable, "TableViewCam");
 		tCam.transform.localPosition = new Vector3 (0, -4, -10);
 		var tCamera = tCam.AddComponent<Camera> ();
 		tCamera.orthographic = true;
@@ -44,7 +44,7 @@ public static partial class Scenes
 		tFBCell._Textfield1 = OnlineText (tCell, "Name");
 		tFBCell._Textfield2 = OnlineText (tCell, "Score");
 		tFBCell._Textfield3 = OnlineText (tCell, "Rank");
-		tFBCell._ImageField1 = OnlineChild (tCell, "Picture");
+		tFBCell._ImageField1 = Child (tCell, "Picture");
 		tFBCell._ImageField1.AddComponent<MeshRenderer> ();
 		return tCell;
 	}
@@ -55,23 +55,16 @@ public static partial class Scenes
 		var tFriendCell = tCell.AddComponent<CFBFriendListCell> ();
 		tFriendCell._Textfield1 = OnlineText (tCell, "Name");
 		tFriendCell._Textfield2 = OnlineText (tCell, "Message");
-		tFriendCell._ImageField1 = OnlineChild (tCell, "Picture");
+		tFriendCell._ImageField1 = Child (tCell, "Picture");
 		tFriendCell._ImageField1.AddComponent<MeshRenderer> ();
-		OnlineChild (tCell, "AcceptBtn").AddComponent<BoxCollider> ();
-		OnlineChild (tCell, "InviteBtn").AddComponent<BoxCollider> ();
+		Child (tCell, "AcceptBtn").AddComponent<BoxCollider> ();
+		Child (tCell, "InviteBtn").AddComponent<BoxCollider> ();
 		return tCell;
-	}
-
-	static GameObject OnlineChild (GameObject pParent, string pName)
-	{
-		var tChild = new GameObject (pName);
-		tChild.transform.parent = pParent.transform;
-		return tChild;
 	}
 
 	static TextMesh OnlineText (GameObject pParent, string pName)
 	{
-		var tText = OnlineChild (pParent, pName);
+		var tText = Child (pParent, pName);
 		tText.AddComponent<MeshRenderer> ();
 		return tText.AddComponent<TextMesh> ();
 	}

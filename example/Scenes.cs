@@ -10,4 +10,11 @@ public static partial class Scenes
 		EngineHost.RegisterScene ("Main", BuildMain);
 		EngineHost.RegisterScene ("Online", BuildOnline);
 	}
+
+	static GameObject Child (GameObject pParent, string pName)
+	{
+		GameObject tChild = new GameObject (pName);
+		tChild.transform.parent = pParent.transform;
+		return tChild;
+	}
 }

@@ -21,9 +21,7 @@ public static partial class Scenes
 
 	static GUIItemButton AddMenuButton (GameObject pParent, string pName)
 	{
-		GameObject tButton = new GameObject (pName);
-		tButton.transform.parent = pParent.transform;
-		return tButton.AddComponent<GUIItemButton> ();
+		return Child (pParent, pName).AddComponent<GUIItemButton> ();
 	}
 
 	public static void BuildStartScene ()
