@@ -57,8 +57,8 @@ public static partial class Scenes
 		tFriendCell._Textfield2 = OnlineText (tCell, "Message");
 		tFriendCell._ImageField1 = Child (tCell, "Picture");
 		tFriendCell._ImageField1.AddComponent<MeshRenderer> ();
-		Child (tCell, "AcceptBtn").AddComponent<BoxCollider> ();
-		Child (tCell, "InviteBtn").AddComponent<BoxCollider> ();
+		Child (tCell, "AcceptBtn").AddComponent<BoxCollider> ().transform.localPosition = new Vector3 (2, 0, 0);
+		Child (tCell, "InviteBtn").AddComponent<BoxCollider> ().transform.localPosition = new Vector3 (4, 0, 0);
 		return tCell;
 	}
 

@@ -120,49 +120,20 @@ public class TableViewTests : EngineTest
 	CTableView mTable;
 	FBTableViewDelegate mDelegate;
 
-	static TextMesh Part (GameObject pParent, string pName, Vector3 pPosition)
-	{
-		GameObject tPart = new GameObject (pName);
-		tPart.transform.parent = pParent.transform;
-		tPart.transform.localPosition = pPosition;
-		tPart.AddComponent<MeshRenderer> ();
-		return tPart.AddComponent<TextMesh> ();
-	}
-
-	static MonetizationHelper.CellDataStruct Cell<T> (string pName) where T : CCell
-	{
-		GameObject tPrefab = EngineHost.CreatePrefab (pName);
-		T tCell = tPrefab.AddComponent<T> ();
-		tCell._Textfield1 = Part (tPrefab, "Text1", Vector3.zero);
-		tCell._Textfield2 = Part (tPrefab, "Text2", Vector3.zero);
-		tCell._Textfield3 = Part (tPrefab, "Text3", Vector3.zero);
-		tCell._ImageField1 = Part (tPrefab, "Picture", Vector3.zero).gameObject;
-		Part (tPrefab, "AcceptBtn", new Vector3 (2, 0, 0)).gameObject.AddComponent<BoxCollider> ();
-		Part (tPrefab, "InviteBtn", new Vector3 (4, 0, 0)).gameObject.AddComponent<BoxCollider> ();
-		return new MonetizationHelper.CellDataStruct { _CellPrefab = tPrefab, _CellSpacingTop = 0.5f, _CellSize = new Vector2 (10, 2) };
-	}
-
+	// The Online scene's table prefab, set to cache its data, then placed in the scene.
 	void BuildTable (string pCached)
 	{
 		if (pCached != null)
 			PlayerPrefs.SetString ("Board", pCached);
-		EngineHost.RegisterScene ("Table", () =>
-		{
-			GameObject tCam = new GameObject ("TableCam");
-			Camera tCamera = tCam.AddComponent<Camera> ();
-			tCamera.orthographic = true;
-			tCamera.orthographicSize = 5;
-			tCam.transform.position = new Vector3 (0, 0, -10);
-			GameObject tTable = new GameObject ("Table");
-			mTable = tTable.AddComponent<CTableView> ();
-			mTable._TableViewCam = tCam;
-			mTable._CellTypes = new[] { Cell<CFBCell> ("ScoreCell"), Cell<CFBFriendListCell> ("FriendCell") };
-			mDelegate = tTable.AddComponent<FBTableViewDelegate> ();
-			mDelegate._OfflineCapability = true;
-			mDelegate._StorageName = "Board";
-			mDelegate.JSONString = "[]";
-		});
-		Load ("Table");
+		Load ("Online");
+		GameObject tPrefab = Find ("OnlineSocialHandler").GetComponent<TestOnline> ()._TableView;
+		FBTableViewDelegate tDelegate = tPrefab.GetComponent<FBTableViewDelegate> ();
+		tDelegate._OfflineCapability = true;
+		tDelegate._StorageName = "Board";
+		tDelegate.JSONString = "[]";
+		GameObject tTable = (GameObject)Object.Instantiate (tPrefab);
+		mTable = tTable.GetComponent<CTableView> ();
+		mDelegate = tTable.GetComponent<FBTableViewDelegate> ();
 	}
 
 	T[] Cells<T> () where T : CCell
@@ -228,7 +199,7 @@ public class TableViewTests : EngineTest
 	{
 		BuildTable (null);
 		mDelegate.FillTableViewWithData (Rows, 1);
-		Transform tCam = GameObject.Find ("TableCam").transform;
+		Transform tCam = mTable._TableViewCam.transform;
 		Vector3 tAccept = Cells<CFBFriendListCell> ()[1].transform.Find ("AcceptBtn").position;
 		Vector3 tInvite = Cells<CFBFriendListCell> ()[0].transform.Find ("InviteBtn").position;
 
