@@ -28,10 +28,8 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -79,9 +77,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static int loadedLevel { get; internal set; } = -1;
-		public static string loadedLevelName => EngineHost.SceneName(loadedLevel);
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static void LoadLevel(int index) => EngineHost.RequestScene(index);
 		public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
 		public static void Quit() => EngineHost.Quit();
@@ -95,10 +90,8 @@ namespace UnityEngine
 		public static void DeleteAll() => sPrefs.Clear();
 		public static void Save() { }
 		public static void SetInt(string key, int value) => sPrefs[key] = value;
-		public static void SetFloat(string key, float value) => sPrefs[key] = value;
 		public static void SetString(string key, string value) => sPrefs[key] = value;
 		public static int GetInt(string key, int defaultValue = 0) => sPrefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => sPrefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => sPrefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
 	}
 
@@ -112,7 +105,6 @@ namespace UnityEngine
 	{
 		// Reads the game's shipped Resources folder next to the build.
 		public static Object Load(string path) => Load(path, typeof(TextAsset));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type type)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
@@ -136,7 +128,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object message)
 		{
 			string s = message == null ? "Null" : message.ToString();
@@ -144,8 +135,6 @@ namespace UnityEngine
 			EngineHost.Logged.Add(s);
 		}
 		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Log(message);
-		public static void LogWarning(object message, Object context) => Log(message);
 		public static void LogError(object message) => Log(message);
 		public static void LogError(object message, Object context) => Log(message);
 	}

@@ -45,7 +45,6 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) => scenes.Add(new KeyValuePair<string, Action>(name, build));
 		internal static int SceneIndex(string name) => scenes.FindIndex(s => s.Key == name);
-		internal static string SceneName(int i) => i >= 0 && i < scenes.Count ? scenes[i].Key : "";
 		internal static void RequestScene(int index)
 		{
 			if (index < 0 || index >= scenes.Count) { Debug.LogError("Scene " + index + " couldn't be loaded: not in the build"); return; }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public string url { get; }
 		public string error { get; private set; }
 		public bool isDone => done;
-		public float progress => done ? 1 : 0;
 		public byte[] bytes => data;
 		public string text => System.Text.Encoding.UTF8.GetString(data);
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(data); return t; } }
