@@ -71,7 +71,8 @@ public static partial class Scenes
 }
 
 // What the host asks of the online screen beyond TestOnline's buttons (sent by name): the rank
-// requests a game screen makes, and a ping address that never answers (an empty one is never sent).
+// requests a game screen makes, a ping address that never answers (an empty one is never sent),
+// and the open table's rows again in the friend layout.
 public class OnlineHostRequests : MonoBehaviour
 {
 	void UnansweredPing ()
@@ -87,5 +88,12 @@ public class OnlineHostRequests : MonoBehaviour
 	void TopRanker ()
 	{
 		OnlineInterfaceHandler.Instance.SendRequest (eONLINE_REQ_TYPE.GET_TOP_RANKER, string.Empty, null, "Score");
+	}
+
+	void FriendCells ()
+	{
+		var tTable = GameObject.Find ("TableView(Clone)").GetComponent<FBTableViewDelegate> ();
+		var tRows = typeof (CTableViewDelegate).GetField ("_TableViewData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		tTable.FillTableViewWithData ((string)tRows.GetValue (tTable), 1);
 	}
 }

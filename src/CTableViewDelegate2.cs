@@ -194,7 +194,7 @@ public class FBTableViewDelegate : CTableViewDelegate
 			{
 				FBKit.JSONObject rowJSONObject = new FBKit.JSONObject();
 				rowJSONObject.type   =FBKit.JSONObject.Type.OBJECT;
-				rowJSONObject.AddField("textField1",  "NO STATS TODAY"); 
+				rowJSONObject.AddField("Name",  "NO STATS TODAY"); 
 				rowJSONObject.AddField("Rounds",  0); 
 				rowJSONObject.AddField("textField2", string.Empty ); 
 				rowJSONObject.AddField("textField4", string.Empty ); 

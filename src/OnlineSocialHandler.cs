@@ -79,7 +79,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 			JSONObject j = new JSONObject (result.Text);
 			Current_User_Data._UserId = j.GetField ("id").str;
 			Current_User_Data._UserName = j.GetField ("name").str;
-			Current_User_Data._UserImageURL = j.GetField ("picture").GetField ("data").GetField ("url").str.Replace ("\\", string.Empty);
+			Current_User_Data._UserImageURL = j.GetField ("picture").GetField ("data").GetField ("url").str;
 			GetFriendsInfo ();
 		});
 	}
@@ -126,8 +126,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 					LocalFriendData._UserName = s.GetField ("name").str;
 					LocalFriendData._UserImageURL = s.GetField ("picture").GetField ("data").GetField ("url").str;
 
-					// Drops the backslashes that escape the URL's slashes, e.g. "https:\/\/a" becomes
-					// "https://a".
+					// Drops any backslash from the URL, e.g. "a\b" becomes "ab".
 					string[] strKeyToValue = LocalFriendData._UserImageURL.Split('\\');
 					LocalFriendData._UserImageURL = string.Concat (strKeyToValue);
 					LocalFriendData._UserScore = 0;

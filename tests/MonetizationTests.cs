@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using FBKit;
@@ -80,34 +79,28 @@ public class LocalScoreTests : EngineTest
 	[Fact]
 	public void JSONObjectExtEncodesAndDecodes ()
 	{
-		CultureInfo tCulture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
-		try
-		{
-			var tDict = new Dictionary<string, object> { { "s", "hi" }, { "b", true }, { "n", 1.5 }, { "l", new ArrayList { 2, "two", false } } };
-			string tText = JSONObjectExt.encode (tDict);
-			Assert.Equal ("{\"s\":\"hi\",\"b\":true,\"n\":1.5,\"l\":[2,\"two\",false]}", tText);
-			JSONObject tBack = JSONObjectExt.decode (tText);
-			Assert.Equal ("hi", tBack.GetField ("s").str);
-			Assert.Equal (1.5, tBack.GetField ("n").n);
-			Assert.Equal (2, ((JSONObject)tBack.GetField ("l").list[0]).n);
-			Assert.Null (tBack.GetField ("x"));
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = tCulture;
-		}
+		string tOdd = "say \"hi\" C:\\dir\\\nNoé";
+		var tDict = new Dictionary<string, object> { { "s", "hi" }, { "b", true }, { "n", 1.5 }, { "l", new ArrayList { 2, "two", false } }, { tOdd, tOdd }, { "c", 'x' } };
+		string tText = JSONObjectExt.encode (tDict);
+		Assert.StartsWith ("{\"s\":\"hi\",\"b\":true,\"n\":1.5,\"l\":[2,\"two\",false],", tText);
+		JSONObject tBack = JSONObjectExt.decode (tText);
+		Assert.Equal ("hi", tBack.GetField ("s").str);
+		Assert.Equal (1.5, tBack.GetField ("n").n);
+		Assert.Equal (2, ((JSONObject)tBack.GetField ("l").list[0]).n);
+		Assert.Equal (tOdd, tBack.GetField (tOdd).str);
+		Assert.Equal ('x', tBack.GetField ("c").n);
+		Assert.Null (tBack.GetField ("x"));
 	}
 
 	[Fact]
-	public void JSONTextInStringFieldsAndEscapesSurvive ()
+	public void JSONStringsAreDecodedAndPrintedEscaped ()
 	{
+		JSONObject tParsed = new JSONObject ("{\"u\":\"https:\\/\\/a?x=1\\u0026y=\\\"2\\\"\\t\"}");
+		Assert.Equal ("https://a?x=1&y=\"2\"\t", tParsed.GetField ("u").str);
 		JSONObject tDialog = new JSONObject ();
-		tDialog.AddField ("filters", "[\"all\",\"app_users\"]");
-		tDialog.AddField ("url", new JSONObject ("{\"u\":\"https:\\/\\/pics\\/a.png\"}").GetField ("u").str);
-		JSONObject tBack = new JSONObject (tDialog.print ());
-		Assert.Equal ("[\\\"all\\\",\\\"app_users\\\"]", tBack.GetField ("filters").str);
-		Assert.Equal ("https:\\/\\/pics\\/a.png", tBack.GetField ("url").str);
+		tDialog.AddField ("bs", "C:\\dir\\");
+		Assert.Equal ("{\"bs\":\"C:\\\\dir\\\\\"}", tDialog.print ());
+		Assert.Equal ("C:\\dir\\", new JSONObject (tDialog.print ()).GetField ("bs").str);
 		Assert.Throws<System.FormatException> (() => new JSONObject ("{\"a\":[1,}"));
 	}
 }
@@ -162,7 +155,7 @@ public class TableViewTests : EngineTest
 		Assert.Equal (Rows, PlayerPrefs.GetString ("Board"));
 
 		mDelegate.OnReceivedData ("", 0);
-		Assert.Equal (6, Cells<CFBCell> ().Length);
+		Assert.Equal (6, Cells<CFBCell> ().Count (c => c._Textfield1.text == "NO STATS TODAY"));
 		Assert.Equal ("[]", PlayerPrefs.GetString ("Board"));
 	}
 

@@ -11,10 +11,10 @@ public class OnlineTests : EngineTest
 
 	public OnlineTests ()
 	{
-		// Ann (id 1) with app friends 2-7 (Bob's picture URL is long, Cid's short) and two friends without the app.
+		// Ann (id 1) with app friends 2-7 (Bob's picture URL is long, Cid's short, Noé's has an escaped "&") and two friends without the app.
 		string tFriends = string.Join (",", Friend ("2", "Bob", "true", Url + "pics\\/big\\/bob.png"), Friend ("3", "Cid", "true", "c\\/cid.png"),
 			Friend ("4", "Dee", "true", Url + "d.png"), Friend ("5", "Eve", "true", Url + "e.png"), Friend ("6", "Fay", "true", Url + "f.png"),
-			Friend ("7", "Gil", "true", Url + "g.png"), Friend ("8", "Gus", "false", Url + "h.png"), Friend ("9", "Hal", null, Url + "i.png"));
+			Friend ("7", "No\\u00e9 Gil", "true", Url + "g.png?a=1\\u0026b=2"), Friend ("8", "Gus", "false", Url + "h.png"), Friend ("9", "Hal", null, Url + "i.png"));
 		string tPath = Path.Combine (Path.GetTempPath (), "online-tests-account.json");
 		File.WriteAllText (tPath, "{\"id\":\"1\",\"name\":\"Ann\",\"picture\":{\"data\":{\"url\":\"" + Url + "ann.png\"}},\"friends\":{\"data\":[" + tFriends + "]}}");
 		FB.UseAccount (tPath);
@@ -110,7 +110,7 @@ public class OnlineTests : EngineTest
 		Click (50, 76);
 		Wait (2.5f);
 		string tRequest = EngineHost.Logged.Single (l => l.StartsWith ("FB.AppRequest"));
-		foreach (string tPart in new[] { "title=Invitation", "message=Play this game", "app_non_users", "Life", "maxRecipients=150" })
+		foreach (string tPart in new[] { "title=Invitation", "message=Play this game", "filters=[\"all\",\"app_users\",\"app_non_users\"]", "data={\"Life\":\"10\"}", "maxRecipients=150" })
 			Assert.Contains (tPart, tRequest);
 		Assert.False (Logged ("Check ur Internet Connection"));
 	}
@@ -168,7 +168,24 @@ public class OnlineTests : EngineTest
 		SetScores (50, 10, 70, 30, 90, 20, 60);
 		Click (50, 280);
 		Wait (0.1f);
-		Assert.Equal (new[] { " 1 Eve Score:90", " 2 Cid Score:70", " 3 Gil Score:60", " 4 Ann Score:50", " 5 Dee Score:30", " 6 Fay Score:20", " 7 Bob Score:10" }, TableRows ());
+		Assert.Equal (new[] { " 1 Eve Score:90", " 2 Cid Score:70", " 3 Noé Gil Score:60", " 4 Ann Score:50", " 5 Dee Score:30", " 6 Fay Score:20", " 7 Bob Score:10" }, TableRows ());
+		Assert.Equal ("http://127.0.0.1:9/g.png?a=1&b=2", Social ().GetAppFriendsData () [5]._UserImageURL);
+	}
+
+	[Fact]
+	public void FriendCellsShowTheTableRowsWhoseButtonsPrintTheirIds ()
+	{
+		Login ();
+		SetScores (50, 10);
+		Click (50, 280);
+		Send ("OnlineSocialHandler", "FriendCells");
+		EngineHost.Step ();
+		CFBFriendListCell[] tCells = Find ("TableView(Clone)").GetComponentsInChildren<CFBFriendListCell> ();
+		Assert.Equal (new[] { "Ann50", "Bob10", "Cid0" }, tCells.Take (3).Select (c => c._Textfield1.text + c._Textfield2.text));
+		EngineHost.MouseDown (new Vector2 (592, 374));
+		EngineHost.Step ();
+		Assert.Contains (tCells [1]._CellUserId, EngineHost.Logged);
+		Assert.DoesNotContain (tCells [0]._CellUserId, EngineHost.Logged);
 	}
 
 	[Fact]
@@ -178,7 +195,7 @@ public class OnlineTests : EngineTest
 		SetScores (50, 10, 70, 30, 90, 20, 60);
 		Click (155, 280);
 		Wait (0.1f);
-		Assert.Equal (new[] { " 1 Eve Score:90", " 2 Cid Score:70", " 3 Gil Score:60", " 4 Ann Score:50", " 5 Dee Score:30" }, TableRows ());
+		Assert.Equal (new[] { " 1 Eve Score:90", " 2 Cid Score:70", " 3 Noé Gil Score:60", " 4 Ann Score:50", " 5 Dee Score:30" }, TableRows ());
 
 		SetScores (15);
 		Click (155, 280);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
-using System.Text.RegularExpressions;
 
 namespace FBKit
 {
@@ -12,7 +11,7 @@ namespace FBKit
     public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
 
     public Type type = Type.NULL;
-    // Strings keep their JSON escapes as written.
+    // Strings hold their text with the JSON escapes decoded.
     public string str;
     public double n;
     public bool b;
@@ -33,9 +32,6 @@ namespace FBKit
     {
       int tIndex = 0;
       Parse(pJSONString, ref tIndex);
-      SkipSpace(pJSONString, ref tIndex);
-      if (tIndex != pJSONString.Length)
-        throw new FormatException("Unexpected text after JSON at " + tIndex);
     }
 
     public void AddField(string pName, JSONObject pValue)
@@ -49,8 +45,7 @@ namespace FBKit
     public void AddField(string pName, string pValue)
     {
       JSONObject tValue = new JSONObject(Type.STRING);
-      // Quotes not yet escaped are escaped, so the printed text stays valid JSON.
-      tValue.str = Regex.Replace(pValue, "(?<!\\\\)\"", "\\\"");
+      tValue.str = pValue;
       AddField(pName, tValue);
     }
 
@@ -98,7 +93,7 @@ namespace FBKit
       switch (type)
       {
         case Type.STRING:
-          pBuilder.Append('"').Append(str).Append('"');
+          PrintString(pBuilder, str);
           break;
         case Type.NUMBER:
           pBuilder.Append(n.ToString("R", CultureInfo.InvariantCulture));
@@ -114,7 +109,10 @@ namespace FBKit
             if (i > 0)
               pBuilder.Append(',');
             if (type == Type.OBJECT)
-              pBuilder.Append('"').Append(mKeys[i]).Append("\":");
+            {
+              PrintString(pBuilder, mKeys[i]);
+              pBuilder.Append(':');
+            }
             ((JSONObject)list[i]).Print(pBuilder);
           }
           pBuilder.Append(type == Type.OBJECT ? '}' : ']');
@@ -123,6 +121,22 @@ namespace FBKit
           pBuilder.Append("null");
           break;
       }
+    }
+
+    // Quotes, backslashes and control characters are escaped, so the text parses back to the same string.
+    static void PrintString(StringBuilder pBuilder, string pText)
+    {
+      pBuilder.Append('"');
+      foreach (char tChar in pText)
+      {
+        if (tChar == '"' || tChar == '\\')
+          pBuilder.Append('\\').Append(tChar);
+        else if (tChar < ' ')
+          pBuilder.Append("\\u").Append(((int)tChar).ToString("x4"));
+        else
+          pBuilder.Append(tChar);
+      }
+      pBuilder.Append('"');
     }
 
     static void SkipSpace(string pText, ref int pIndex)
@@ -143,11 +157,27 @@ namespace FBKit
     {
       Expect(pText, ref pIndex, '"');
       int tStart = pIndex;
+      StringBuilder tBuilder = new StringBuilder();
       while (pIndex < pText.Length && pText[pIndex] != '"')
-        pIndex += pText[pIndex] == '\\' ? 2 : 1;
+      {
+        char tChar = pText[pIndex++];
+        if (tChar == '\\' && pIndex < pText.Length)
+        {
+          tChar = pText[pIndex++];
+          if (tChar == 'u' && pIndex + 4 <= pText.Length)
+          {
+            tChar = (char)int.Parse(pText.Substring(pIndex, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+            pIndex += 4;
+          }
+          else if ("bfnrt".IndexOf(tChar) >= 0)
+            tChar = "\b\f\n\r\t"["bfnrt".IndexOf(tChar)];
+        }
+        tBuilder.Append(tChar);
+      }
       if (pIndex >= pText.Length)
         throw new FormatException("Unterminated string at " + tStart);
-      return pText.Substring(tStart, pIndex++ - tStart);
+      pIndex++;
+      return tBuilder.ToString();
     }
 
     void Parse(string pText, ref int pIndex)

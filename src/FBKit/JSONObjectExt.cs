@@ -69,7 +69,7 @@ namespace FBKit
         {
           // Every non-bool primitive, including char and long, becomes a double; longs above 2^53
           // lose precision.
-          double d = System.Convert.ToDouble(o);
+          double d = type == typeof(char) ? (char)o : System.Convert.ToDouble(o);
           root = new JSONObject();
           root.type = JSONObject.Type.NUMBER;
           root.n = d;
