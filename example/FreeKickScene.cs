@@ -98,7 +98,7 @@ public static partial class Scenes
 		tInput._camera = tCamera;
 		tGameManager.AddComponent<BallHandler> ();
 		ScreenManager tMainScreens = tGameManager.AddComponent<ScreenManager> ();
-		tMainScreens._ScreenPrefabs = new GameObject[] { MakeTimeAttackGameOverScreen () };
+		tMainScreens._ScreenPrefabs = new GameObject[] { MakeMainMenuScreen (), MakeAreuSureScreen (), MakeTimeAttackGameOverScreen () };
 		tGameManager.AddComponent<GameManager> ().mainScreenManager = tMainScreens;
 		tGameManager.AddComponent<ScoreManager> ();
 		tGameManager.AddComponent<SuddenDeath> ()._powerType = SuddenDeath.PowerType.x2;
@@ -114,7 +114,7 @@ public static partial class Scenes
 		tEffects.barhittingparticle = Effect ("BarHitEffect");
 		tEffects.powerUpparticle = new GameObject[] { Effect ("PowerX2"), Effect ("PowerX3"), Effect ("PowerX4") };
 		tGameManager.AddComponent<SkillShots> ();
-		tGameManager.AddComponent<Practice> ();
+		new GameObject ("Practice").AddComponent<Practice> ();
 
 		PopUpManager tPopUps = new GameObject ("PopUpManager").AddComponent<PopUpManager> ();
 		tPopUps._screenmanager = tMainScreens;
@@ -197,7 +197,7 @@ public class FreeKickCommands : MonoBehaviour
 		if (tObject.GetComponent<LevelAssetHandler> () != null)
 			tLine += ", cleared " + tObject.GetComponent<LevelAssetHandler> ().IsAssetCleared ();
 		if (tObject.GetComponent<Practice> () != null)
-			tLine += ", wind " + Practice.instance.GetPracticeWind () + ", distance " + Practice.instance.GetDistance () + ", ball spot " + tObject.GetComponent<BallHandler> ()._ballPos + ", " + tObject.GetComponent<InputManager> ().GetInputStatus ();
+			tLine += ", wind " + Practice.instance.GetPracticeWind () + ", distance " + Practice.instance.GetDistance () + ", ball spot " + GameObject.Find ("GameManager").GetComponent<BallHandler> ()._ballPos + ", " + GameObject.Find ("GameManager").GetComponent<InputManager> ().GetInputStatus ();
 		Debug.Log (tLine);
 	}
 }

@@ -11,6 +11,27 @@ public static partial class Scenes
 		return tScreen;
 	}
 
+	// The main menu with its play, clock and back-to-modes buttons.
+	public static GameObject MakeMainMenuScreen ()
+	{
+		GameObject tMainMenu = EngineHost.CreatePrefab ("MainMenu");
+		MainScreenGUIItemsManager tMain = tMainMenu.AddComponent<MainScreenGUIItemsManager> ();
+		tMain._PlayButton = AddMenuButton (tMainMenu, "Play");
+		tMain.ClockBtn = AddMenuButton (tMainMenu, "ClockBtn");
+		AddMenuButton (tMainMenu, "BackToModes");
+		return tMainMenu;
+	}
+
+	// The quit dialog with its Yes and No buttons.
+	public static GameObject MakeAreuSureScreen ()
+	{
+		GameObject tAreuSure = EngineHost.CreatePrefab ("AreuSure");
+		tAreuSure.AddComponent<AreuSure> ();
+		AddMenuButton (tAreuSure, "Yes");
+		AddMenuButton (tAreuSure, "No");
+		return tAreuSure;
+	}
+
 	public static void AddGameSceneHandlerAndMSports (GameSceneHandler.eGameStates mode, bool ads)
 	{
 		GameSceneHandler tHandler = new GameObject ("GameSceneHandler").AddComponent<GameSceneHandler> ();
@@ -28,20 +49,9 @@ public static partial class Scenes
 	{
 		AddGameSceneHandlerAndMSports (GameSceneHandler.eGameStates.NormalMode, false);
 
-		GameObject tMainMenu = EngineHost.CreatePrefab ("MainMenu");
-		MainScreenGUIItemsManager tMain = tMainMenu.AddComponent<MainScreenGUIItemsManager> ();
-		tMain._PlayButton = AddMenuButton (tMainMenu, "Play");
-		tMain.ClockBtn = AddMenuButton (tMainMenu, "ClockBtn");
-		AddMenuButton (tMainMenu, "BackToModes");
-
-		GameObject tAreuSure = EngineHost.CreatePrefab ("AreuSure");
-		tAreuSure.AddComponent<AreuSure> ();
-		AddMenuButton (tAreuSure, "Yes");
-		AddMenuButton (tAreuSure, "No");
-
 		GameObject tGameManager = new GameObject ("GameManager");
 		ScreenManager tScreens = tGameManager.AddComponent<ScreenManager> ();
-		tScreens._ScreenPrefabs = new GameObject[] { tMainMenu, tAreuSure, MakeTimeAttackGameOverScreen () };
+		tScreens._ScreenPrefabs = new GameObject[] { MakeMainMenuScreen (), MakeAreuSureScreen (), MakeTimeAttackGameOverScreen () };
 		tScreens._StartScreen = "MainMenu";
 		tGameManager.AddComponent<GameManager> ().mainScreenManager = tScreens;
 

@@ -592,7 +592,6 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public void GameOver ()
 	{
-
         GameObject[] bosses = GameObject.FindGameObjectsWithTag("Boss");
         foreach (GameObject bossPlane in bosses)
         {

@@ -11,7 +11,7 @@ public class InputManager : MonoBehaviour {
 	public GameObject _ball;
 	public GameObject _camera;
 	// Target swing for each pixel dragged sideways from the press point.
-	public float _swingPerPixel = 0.01f;
+	public float _swingPerPixel = 0.001f;
 
 	private InputStatus mInputStatus = InputStatus.holdingTheBall;
 	private float mTargetSwing;

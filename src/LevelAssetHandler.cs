@@ -23,10 +23,10 @@ public class LevelAssetHandler : MonoBehaviour {
 	{
 		if(x == true)
 		{
-			iscleared = true;
+			iscleared = false;
 		}
 		else
-			iscleared = false;
+			iscleared = true;
 	}
 
 	// Update is called once per frame

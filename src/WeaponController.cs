@@ -20,7 +20,10 @@ public class WeaponController : MonoBehaviour
         {
             if (isBoss)
             {
-                if (!IsInvoking()) InvokeRepeating("ChainFire", delay, fireRate);
+                if (!IsInvoking())
+                {
+                    InvokeRepeating("ChainFire", delay, fireRate);
+                }
 
             }
             else

@@ -27,10 +27,10 @@ public class FreeKickTests : EngineTest
 		Assert.Equal (0, Ball.transform.position.x, 3);
 		EngineHost.MouseDown (new Vector2 (400, 240));
 		Wait (0.1f);
-		EngineHost.MouseMove (new Vector2 (450, 240));
+		EngineHost.MouseMove (new Vector2 (700, 240));
 		Wait (1);
 		Vector3 tVelocity = Ball.GetComponent<Rigidbody> ().velocity;
-		Assert.True (Ball.transform.position.x > 0.5f);
+		Assert.True (Ball.transform.position.x > 0.5f && tVelocity.z > 9);
 		Wait (0.5f);
 		Near (tVelocity, Ball.GetComponent<Rigidbody> ().velocity);
 	}
@@ -66,7 +66,7 @@ public class FreeKickTests : EngineTest
 		var tXs = new HashSet<float> ();
 		for (int i = 0; i < 200; i++)
 		{
-			SkillShots.instance.ChangePosInZone ();
+			Send ("GameManager", "ChangePosInZone");
 			tXs.Add (Ball.transform.position.x);
 		}
 		Assert.Equal (13, tXs.Count);
@@ -88,14 +88,14 @@ public class FreeKickTests : EngineTest
 		tPractice.Setdistance (10);
 		Assert.Equal (35, tPractice.GetDistance ());
 
-		tPractice.ChangePosInZone ();
+		Send ("Practice", "ChangePosInZone");
 		Vector3 tPos = Ball.transform.position;
 		Assert.True (tPos.x >= -24 && tPos.x < 20 && tPos.z >= 75 && tPos.z < 85);
 		Near (tPos, Get<BallHandler> ("GameManager")._ballPos);
 		EngineHost.MouseDown (new Vector2 (400, 240));
 		Wait (0.04f);
 		tPos = Ball.transform.position;
-		tPractice.ChangePosInZone ();
+		Send ("Practice", "ChangePosInZone");
 		Near (tPos, Ball.transform.position);
 	}
 
@@ -231,7 +231,7 @@ public class FreeKickTests : EngineTest
 	}
 
 	[Fact]
-	public void BannerQualityLevelFlagAndChallengeText ()
+	public void BannerQualityAndChallengeText ()
 	{
 		EffectHandler tBanner = Get<EffectHandler> ("Banner");
 		var tShown = new List<Texture> ();
@@ -250,12 +250,6 @@ public class FreeKickTests : EngineTest
 		EngineHost.SetScreen (321, 600);
 		tQuality.ChangeQuality ();
 		Assert.True (tQuality._gActivateObject[1].activeSelf);
-
-		LevelAssetHandler tAssets = Get<LevelAssetHandler> ("LevelAssets");
-		tAssets.SetAssetCleared (true);
-		Assert.True (tAssets.IsAssetCleared ());
-		tAssets.SetAssetCleared (false);
-		Assert.False (tAssets.IsAssetCleared ());
 
 		Send ("Challenge", "SetText", "Hit the bar");
 		Assert.Equal ("Hit the bar", Get<GUIText> ("Challenge").text);

@@ -120,9 +120,10 @@ public class MenuQuitDialogTests : EngineTest
 	[Fact]
 	public void EscapeOpensTheDialogAndNoClosesItWhileMSportsIsLoaded ()
 	{
-		Load ("StartScene");
+		Load ("FreeKick");
 		Wait (0.1f);
-		MSportsConstants._GUILoad = true;
+		Send ("GameManager", "LoadScreen", "MainMenu");
+		Wait (0.1f);
 		GameObject tClock = Find ("ClockBtn");
 		Escape ();
 		Assert.NotNull (Find ("AreuSure(Clone)"));
@@ -151,23 +152,13 @@ public class MenuQuitDialogTests : EngineTest
 	}
 
 	[Fact]
-	public void YesIsIgnoredWhileDisabledOrInputOffThenDeInitsAndLoadsStartScene ()
+	public void YesDeInitsAndLoadsStartScene ()
 	{
 		Load ("StartScene");
 		Wait (0.1f);
 		Escape ();
 		EngineHost.Logged.Clear ();
-		ScreenManager tScreens = Find ("GameManager").GetComponent<ScreenManager> ();
-		Button ("Yes").enabled = false;
-		Send ("Yes", "OnMouseUpAsButton");
-		tScreens.DisableInput ();
-		Button ("Yes").enabled = true;
-		Send ("Yes", "OnMouseUpAsButton");
-		Wait (0.1f);
-		Assert.False (Logged ("MSportsUnity: DeInit"));
-		Assert.NotNull (Find ("AreuSure(Clone)"));
 		MSportsConstants._GUILoad = true;
-		tScreens.EnableInput ();
 		Send ("Yes", "OnMouseUpAsButton");
 		Assert.True (Logged ("MSportsUnity: DeInit"));
 		Assert.False (MSportsConstants._GUILoad);

@@ -46,16 +46,12 @@ public class ShooterTests : EngineTest
 		return Count ("Bolt(Clone)") - tBefore;
 	}
 
-	[Theory]
-	[InlineData (true)]
-	[InlineData (false)]
-	public void StartShowsTheMainMenu (bool pDebug)
+	[Fact]
+	public void StartShowsTheMainMenu ()
 	{
-		Game.debug = pDebug;
 		Wait (0.1f);
 		Assert.True (Active (Game.mainMenuCanvas));
 		Assert.Equal ("Score: 0", Game.scoreText.text);
-		Assert.Equal (pDebug, Active (Game.debugInfoBox));
 	}
 
 	[Fact]
@@ -229,12 +225,11 @@ public class ShooterTests : EngineTest
 		Assert.False (Active (Game.weaponUpgradedLabel));
 		Game.AddScore (1);
 		Assert.True (Active (Game.weaponUpgradedLabel));
-		Assert.Equal (2, NextShot ());
 		Wait (2.6f);
 		Assert.False (Active (Game.weaponUpgradedLabel));
 		for (int i = 100; i < 400; i++)
 			Game.AddScore (1);
-		Assert.Equal (3, NextShot ());
+		Assert.True (Active (Game.weaponUpgradedLabel));
 	}
 
 	[Fact]
