@@ -25,7 +25,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 	public struct Touch
 	{
 		public Vector2 position;
@@ -54,12 +54,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27, P = 112
 	}
 
 	public static class Screen
@@ -69,8 +64,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-		Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+		IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
 	}
 
 	public static class Application
@@ -88,7 +82,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) => sPrefs.ContainsKey(key);
 		public static void DeleteKey(string key) => sPrefs.Remove(key);
 		public static void DeleteAll() => sPrefs.Clear();
-		public static void Save() { }
 		public static void SetInt(string key, int value) => sPrefs[key] = value;
 		public static void SetString(string key, string value) => sPrefs[key] = value;
 		public static int GetInt(string key, int defaultValue = 0) => sPrefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
@@ -98,13 +91,11 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; } = "";
-		public byte[] bytes { get; internal set; } = new byte[0];
 	}
 
 	public static class Resources
 	{
 		// Reads the game's shipped Resources folder next to the build.
-		public static Object Load(string path) => Load(path, typeof(TextAsset));
 		public static Object Load(string path, Type type)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
@@ -114,13 +105,7 @@ namespace UnityEngine
 			{
 				if (Path.GetFileNameWithoutExtension(f) != name && Path.GetFileName(f) != name) continue;
 				var bytes = File.ReadAllBytes(f);
-				if (type == typeof(Texture2D) || type == typeof(Texture))
-				{
-					var t = new Texture2D(2, 2) { name = name };
-					t.LoadImage(bytes);
-					return t;
-				}
-				if (type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset { name = name, bytes = bytes, text = System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') };
+				if (type.IsAssignableFrom(typeof(TextAsset))) return new TextAsset { name = name, text = System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF') };
 			}
 			return null;
 		}
@@ -134,16 +119,13 @@ namespace UnityEngine
 			Console.WriteLine(s);
 			EngineHost.Logged.Add(s);
 		}
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogError(object message) => Log(message);
-		public static void LogError(object message, Object context) => Log(message);
 	}
 
 	public struct LayerMask
 	{
 		internal static List<string> user = new List<string>();
 		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-		public int value;
 		public static int NameToLayer(string name)
 		{
 			int i = Array.IndexOf(builtIn, name);
@@ -151,8 +133,6 @@ namespace UnityEngine
 			i = user.IndexOf(name);
 			return i >= 0 ? 8 + i : -1;
 		}
-		public static implicit operator int(LayerMask m) => m.value;
-		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
@@ -169,6 +149,5 @@ namespace UnityEngine.SceneManagement
 			if (i < 0) Debug.LogError("Scene '" + name + "' couldn't be loaded: not in the build");
 			else EngineHost.RequestScene(i);
 		}
-		public static void LoadScene(int index) => EngineHost.RequestScene(index);
 	}
 }
