@@ -70,7 +70,7 @@ public class FreeKickTests : EngineTest
 			tXs.Add (Ball.transform.position.x);
 		}
 		Assert.Equal (13, tXs.Count);
-		Assert.All (tXs, x => Assert.True (x == Mathf.Round (x) && x >= -10 && x <= 2));
+		Assert.All (tXs, x => Assert.True (x == Mathf.Floor (x) && x >= -10 && x <= 2));
 		Transform tCamera = Camera.main.transform;
 		Near ((Ball.transform.position - tCamera.position).normalized, tCamera.forward);
 		Near (Ball.transform.position, Get<BallHandler> ("GameManager")._ballPos);
@@ -139,7 +139,7 @@ public class FreeKickTests : EngineTest
 		for (int i = 0; i < 100; i++)
 		{
 			EngineHost.Step ();
-			tMax = Mathf.Max (tMax, tPoles.position.x);
+			tMax = System.Math.Max (tMax, tPoles.position.x);
 		}
 		Assert.Equal (4 * Mathf.Rad2Deg, Mathf.Repeat (tWing.eulerAngles.z - tWingAngle, 360), 0);
 		Assert.True ((tRingTurn.eulerAngles - tRing.eulerAngles).magnitude > 10);
@@ -186,8 +186,8 @@ public class FreeKickTests : EngineTest
 		for (int i = 0; i < 100; i++)
 		{
 			EngineHost.Step ();
-			tMin = Mathf.Min (tMin, tPulse.localScale.x);
-			tMax = Mathf.Max (tMax, tPulse.localScale.x);
+			tMin = System.Math.Min (tMin, tPulse.localScale.x);
+			tMax = System.Math.Max (tMax, tPulse.localScale.x);
 		}
 		Assert.InRange (tMin, 0.085f, 0.1f);
 		Assert.InRange (tMax, 0.5f, 0.515f);
