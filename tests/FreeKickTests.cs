@@ -246,10 +246,10 @@ public class FreeKickTests : EngineTest
 		QuqlityHandler tQuality = Get<QuqlityHandler> ("Quality");
 		EngineHost.SetScreen (480, 320);
 		tQuality.ChangeQuality ();
-		Assert.False (tQuality._gActivateObject[1].activeSelf);
+		Assert.False (tQuality._gActivateObject[1].activeInHierarchy);
 		EngineHost.SetScreen (321, 600);
 		tQuality.ChangeQuality ();
-		Assert.True (tQuality._gActivateObject[1].activeSelf);
+		Assert.True (tQuality._gActivateObject[1].activeInHierarchy);
 
 		LevelAssetHandler tAssets = Get<LevelAssetHandler> ("LevelAssets");
 		tAssets.SetAssetCleared (true);

@@ -127,12 +127,12 @@ public class MenuQuitDialogTests : EngineTest
 		Escape ();
 		Assert.NotNull (Find ("AreuSure(Clone)"));
 		Assert.False (Button ("MainMenu(Clone)/BackToModes").enabled);
-		Assert.False (tClock.activeSelf);
+		Assert.False (tClock.activeInHierarchy);
 		Send ("No", "OnMouseUpAsButton");
 		Wait (0.1f);
 		Assert.Null (Find ("AreuSure(Clone)"));
 		Assert.True (Button ("MainMenu(Clone)/BackToModes").enabled);
-		Assert.True (tClock.activeSelf);
+		Assert.True (tClock.activeInHierarchy);
 		Escape ();
 		Assert.NotNull (Find ("AreuSure(Clone)"));
 	}
@@ -143,7 +143,7 @@ public class MenuQuitDialogTests : EngineTest
 		Load ("StartScene");
 		Wait (0.1f);
 		Escape ();
-		Assert.True (Find ("ClockBtn").activeSelf);
+		Assert.True (Find ("ClockBtn").activeInHierarchy);
 		Escape ();
 		Assert.Null (Find ("AreuSure(Clone)"));
 		Assert.True (Button ("MainMenu(Clone)/BackToModes").enabled);

@@ -139,7 +139,7 @@ public class TableViewTests : EngineTest
 	T[] Cells<T> () where T : CCell
 	{
 		EngineHost.Step ();
-		return mTable.GetComponentsInChildren<T> ();
+		return mTable.GetComponentsInChildren<T> (false);
 	}
 
 	[Fact]

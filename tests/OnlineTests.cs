@@ -54,7 +54,7 @@ public class OnlineTests : EngineTest
 
 	static string[] TableRows ()
 	{
-		return Find ("TableView(Clone)").GetComponentsInChildren<CFBCell> ().Select (c => c._Textfield3.text + " " + c._Textfield1.text + " " + c._Textfield2.text).ToArray ();
+		return Find ("TableView(Clone)").GetComponentsInChildren<CFBCell> (false).Select (c => c._Textfield3.text + " " + c._Textfield1.text + " " + c._Textfield2.text).ToArray ();
 	}
 
 	[Fact]

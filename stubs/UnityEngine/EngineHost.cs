@@ -189,7 +189,7 @@ namespace UnityEngine
 			Debug.LogError(e.GetType().Name + ": " + e.Message + " (in " + where + ")");
 			Console.Error.WriteLine(e);
 		}
-		internal static void Send(GameObject g, string name, object arg, bool hasArg, SendMessageOptions opt)
+		internal static void Send(GameObject g, string name, object arg, bool hasArg)
 		{
 			bool found = false;
 			foreach (var c in g.comps.ToArray())
@@ -203,7 +203,7 @@ namespace UnityEngine
 				if (ps.Length == 1) args = new[] { hasArg ? Coerce(arg, ps[0].ParameterType) : ps[0].HasDefaultValue ? ps[0].DefaultValue : null };
 				Call(b, m, args);
 			}
-			if (!found && opt == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+			if (!found) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 		static object Coerce(object v, Type t)
 		{
@@ -293,7 +293,7 @@ namespace UnityEngine
 		}
 
 		// Instantiate: copies the object with its children and components; references into the original point at the copies.
-		internal static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent)
+		internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -310,7 +310,6 @@ namespace UnityEngine
 			copy.transform.position = pos ?? src.transform.position;
 			copy.transform.rotation = rot ?? src.transform.rotation;
 			foreach (var g in made) { objects.Add(g); foreach (var c in g.comps) if (c is MonoBehaviour b) behaviours.Add(b); }
-			if (parent != null) copy.transform.SetParent(parent, pos != null);
 			foreach (var g in made) foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour b) Activate(b);
 			return (Object)map[original];
 		}

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public class Object
 	{
 		static int sNextId;
@@ -34,12 +31,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) { if (Alive(obj)) EngineHost.ScheduleDestroy(obj, t); }
-		public static Object Instantiate(Object original) => EngineHost.Clone(original, null, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => EngineHost.Clone(original, position, rotation, null);
-		public static T Instantiate<T>(T original) where T : Object => (T)EngineHost.Clone(original, null, null, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)EngineHost.Clone(original, position, rotation, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)EngineHost.Clone(original, null, null, parent);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)EngineHost.Clone(original, position, rotation, parent);
+		public static T Instantiate<T>(T original) where T : Object => (T)EngineHost.Clone(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)EngineHost.Clone(original, position, rotation);
 	}
 
 	public class GameObject : Object
@@ -49,11 +42,9 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }
-		public GameObject gameObject => this;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false) { foreach (var t in components) AddComponent(t); }
 		internal GameObject(string name, bool asPrefab)
 		{
 			this.name = name;
@@ -64,9 +55,7 @@ namespace UnityEngine
 			if (!prefab && !EngineHost.cloning) EngineHost.objects.Add(this);
 		}
 
-		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parentT == null || transform.parentT.go.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -93,10 +82,8 @@ namespace UnityEngine
 		public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default(T); }
 		public Component GetComponent(Type type) { foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
 		public Component GetComponent(string type) { foreach (var c in comps) if (c.GetType().Name == type) return c; return null; }
-		public T[] GetComponents<T>() { var r = new List<T>(); foreach (var c in comps) if (c is T t) r.Add(t); return r.ToArray(); }
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) { var r = GetComponentsInChildren<T>(includeInactive); return r.Length > 0 ? r[0] : default(T); }
-		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var r = new List<T>();
@@ -110,10 +97,8 @@ namespace UnityEngine
 			foreach (var ch in g.transform.children) Collect(ch.go, r, inactive);
 		}
 
-		public void SendMessage(string methodName) => EngineHost.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => EngineHost.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => EngineHost.Send(this, methodName, value, true, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => EngineHost.Send(this, methodName, null, false, options);
+		public void SendMessage(string methodName) => EngineHost.Send(this, methodName, null, false);
+		public void SendMessage(string methodName, object value) => EngineHost.Send(this, methodName, value, true);
 
 		public static GameObject Find(string name)
 		{
@@ -128,7 +113,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) { var r = FindGameObjectsWithTag(tag); return r.Length > 0 ? r[0] : null; }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
@@ -145,17 +129,9 @@ namespace UnityEngine
 		public Transform transform => go.transform;
 		public override string name { get => go.name; set => go.name = value; }
 		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public Component GetComponent(string type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName) => go.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
 		internal virtual void CopyFrom(Component src) { }
 	}
 
@@ -190,14 +166,11 @@ namespace UnityEngine
 			return EngineHost.StartCoroutine(this, r as IEnumerator, methodName);
 		}
 		public void StopCoroutine(string methodName) { foreach (var c in EngineHost.coroutines) if (c.owner == this && c.name == methodName) c.done = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (var c in EngineHost.coroutines) if (c.owner == this && c.routine == routine) c.done = true; }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
 		public void Invoke(string methodName, float time) => EngineHost.invokes.Add(new EngineHost.Inv { b = this, method = methodName, at = Time.time + time, rate = -1 });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.invokes.Add(new EngineHost.Inv { b = this, method = methodName, at = Time.time + time, rate = repeatRate });
 		public void CancelInvoke() { foreach (var i in EngineHost.invokes) if (i.b == this) i.done = true; }
 		public void CancelInvoke(string methodName) { foreach (var i in EngineHost.invokes) if (i.b == this && i.method == methodName) i.done = true; }
-		public bool IsInvoking(string methodName) => EngineHost.invokes.Exists(i => i.b == this && !i.done && i.method == methodName);
 		public bool IsInvoking() => EngineHost.invokes.Exists(i => i.b == this && !i.done);
 	}
 
@@ -210,7 +183,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentT) return;
@@ -244,9 +216,6 @@ namespace UnityEngine
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
-		public int childCount => children.Count;
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
@@ -256,26 +225,11 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
 
-		public void Translate(Vector3 t) => Translate(t, Space.Self);
-		public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? rotation * t : t;
-		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+		public void Translate(Vector3 t) => position += rotation * t;
+		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 		// The old overload: angle in radians, about the object's own position.
 		public void RotateAround(Vector3 axis, float angle) => rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation;
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 
-		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 worldPosition) { if (worldPosition != position) rotation = Quaternion.LookRotation(worldPosition - position); }
 
 		public Transform Find(string n)
