@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 0.02f;
 		public static List<string> Logged = new List<string>();
-		public static List<string> Sounds = new List<string>();
 		public static bool QuitRequested { get; internal set; }
 
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -33,7 +32,7 @@ namespace UnityEngine
 			Application.platform = RuntimePlatform.LinuxPlayer; Application.loadedLevel = -1;
 			PlayerPrefs.DeleteAll(); LayerMask.user.Clear();
 			AudioListener.volume = 1; AudioListener.pause = false;
-			Logged.Clear(); Sounds.Clear();
+			Logged.Clear();
 			Random.InitState(1);
 		}
 		static void MarkDead(GameObject g)

@@ -6,11 +6,11 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextAlignment { Left, Center, Right }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+	public enum TextureWrapMode { Clamp }
+	public enum FilterMode { Bilinear }
+	public enum TextAlignment { }
+	public enum TextAnchor { }
 
 	public class Material : Object
 	{
@@ -123,41 +123,24 @@ namespace UnityEngine
 		Material shared, own;
 		public bool enabled = true;
 		public Material material { get => own ?? (own = shared == null ? new Material() : new Material(shared)); set { own = value; } }
-		public Material sharedMaterial { get => own ?? shared; set { shared = value; own = null; } }
 		internal override void CopyFrom(Component src) { var r = (Renderer)src; shared = r.own ?? r.shared; own = null; }
 	}
 	public class MeshRenderer : Renderer { }
-	public class TrailRenderer : Renderer
-	{
-		public float time = 5, startWidth = 1, endWidth;
-	}
+	public class TrailRenderer : Renderer { }
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
-		public int fontSize;
-		public float characterSize = 1;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
 	}
 
 	public class GUIElement : Behaviour { }
 	public class GUIText : GUIElement
 	{
 		public string text = "";
-		public Color color = Color.white;
-		public int fontSize;
-		public Vector2 pixelOffset;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public Material material = new Material();
 	}
 	public class GUITexture : GUIElement
 	{
 		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
 	}
 
 	public static class GUI
@@ -166,21 +149,13 @@ namespace UnityEngine
 		public static bool Button(Rect r, string text) => Input.up && r.Contains(new Vector2(Input.mouse.x, Screen.height - Input.mouse.y));
 	}
 
-	public class AudioClip : Object
-	{
-		public float length;
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; EngineHost.Sounds.Add("Play " + (clip != null ? clip.name : "") + " on " + name); }
-		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume = 1) => EngineHost.Sounds.Add("PlayClipAtPoint " + (c != null ? c.name : "") + " at " + position);
+		public float volume = 1;
+		public void Play() { }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume = 1) { }
 	}
 
 	public class AudioListener : Behaviour
