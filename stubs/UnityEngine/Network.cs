@@ -7,24 +7,17 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		volatile bool done;
 		byte[] data = new byte[0];
-		public string url { get; }
 		public string error { get; private set; }
 		public bool isDone => done;
-		public byte[] bytes => data;
-		public string text => System.Text.Encoding.UTF8.GetString(data);
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(data); return t; } }
 
-		public WWW(string url) : this(url, (HttpContent)null) { }
-		public WWW(string url, WWWForm form) : this(url, form.Content()) { }
-		public WWW(string url, byte[] postData) : this(url, new ByteArrayContent(postData)) { }
-		WWW(string url, HttpContent post)
+		public WWW(string url)
 		{
-			this.url = url;
 			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
 				try { data = File.ReadAllBytes(new Uri(url).LocalPath); }
@@ -36,7 +29,7 @@ namespace UnityEngine
 			{
 				try
 				{
-					using (var r = post == null ? await client.GetAsync(url) : await client.PostAsync(url, post))
+					using (var r = await client.GetAsync(url))
 					{
 						data = await r.Content.ReadAsByteArrayAsync();
 						if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
@@ -47,7 +40,6 @@ namespace UnityEngine
 			});
 		}
 		public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(data);
-		public void Dispose() { }
 	}
 
 	public class WWWForm
@@ -55,7 +47,6 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		readonly List<Tuple<string, byte[], string, string>> files = new List<Tuple<string, byte[], string, string>>();
 		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
 			=> files.Add(Tuple.Create(fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
 		internal HttpContent Content()
@@ -71,20 +62,16 @@ namespace UnityEngine
 			}
 			return m;
 		}
-		public byte[] data => Content().ReadAsByteArrayAsync().Result;
 	}
 
 	public sealed class Ping
 	{
 		volatile bool done;
-		public string ip { get; }
-		public int time { get; private set; } = -1;
 		readonly Task task;
 		// Done only when an answer comes; frames run faster than real time here, so each look waits up to a frame for it.
 		public bool isDone { get { if (!done) task.Wait(TimeSpan.FromSeconds(EngineHost.FrameTime)); return done; } }
 		public Ping(string address)
 		{
-			ip = address;
 			task = Task.Run(async () =>
 			{
 				try
@@ -92,7 +79,7 @@ namespace UnityEngine
 					using (var p = new System.Net.NetworkInformation.Ping())
 					{
 						var r = await p.SendPingAsync(address, 5000);
-						if (r.Status == System.Net.NetworkInformation.IPStatus.Success) { time = (int)r.RoundtripTime; done = true; }
+						if (r.Status == System.Net.NetworkInformation.IPStatus.Success) done = true;
 					}
 				}
 				catch (Exception) { }
