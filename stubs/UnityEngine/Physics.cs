@@ -20,7 +20,7 @@ namespace UnityEngine
 	// A collider is a box around its transform (the transform's scale times its size).
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		internal virtual Vector3 Center => Vector3.zero;
 		internal virtual Vector3 Size => Vector3.one;
 		internal bool Hit(Ray ray, out float dist)
@@ -53,16 +53,11 @@ namespace UnityEngine
 	}
 	public struct RaycastHit
 	{
-		public Vector3 point;
-		public float distance;
 		public Collider collider;
-		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(new Ray(origin, direction), out hit, maxDistance);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = default(RaycastHit);
@@ -75,7 +70,7 @@ namespace UnityEngine
 					if (c is Collider col && col.enabled && col.Hit(ray, out float d) && d <= best)
 					{
 						best = d; found = true;
-						hit = new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d) };
+						hit = new RaycastHit { collider = col };
 					}
 			}
 			return found;
@@ -84,7 +79,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, orthographicSize = 5, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+		public float fieldOfView = 60, orthographicSize = 5;
 		public bool orthographic;
 		public float aspect => (float)Screen.width / Screen.height;
 		public static Camera main

@@ -1,25 +1,12 @@
 // Stand-in for the Unity engine: the uGUI pieces the game uses (Graphic, Text, Image) with CrossFadeAlpha kept as state.
 using UnityEngine;
 
-namespace UnityEngine
-{
-	public class CanvasRenderer
-	{
-		readonly UI.Graphic g;
-		internal CanvasRenderer(UI.Graphic g) { this.g = g; }
-		public float GetAlpha() => g.Alpha();
-		public void SetAlpha(float alpha) => g.CrossFadeAlpha(alpha, 0, true);
-	}
-}
-
 namespace UnityEngine.UI
 {
 	public class Graphic : MonoBehaviour
 	{
-		public Color color = Color.white;
 		float fadeFrom = 1, fadeTo = 1, fadeStart, fadeTime;
 		bool fadeUnscaled;
-		public CanvasRenderer canvasRenderer => new CanvasRenderer(this);
 		// The alpha reaches the target once the duration has passed.
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
 		{
@@ -39,8 +26,6 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
 	public class Image : Graphic { }
