@@ -39,9 +39,7 @@ namespace Facebook.Unity {
 			Debug.Log ("FB.Login scope=" + scope);
 			mLoggedIn = mAccount != null;
 			FBResult tResult = new FBResult ();
-			if (mLoggedIn)
-				tResult.Text = "{\"user_id\":\"" + mAccount ["id"] + "\",\"granted_scopes\":\"" + scope + "\"}";
-			else
+			if (!mLoggedIn)
 				tResult.Error = "Login failed: no account";
 			callback (tResult);
 		}
@@ -52,11 +50,9 @@ namespace Facebook.Unity {
 			FBResult tResult = new FBResult ();
 			if (!mLoggedIn) {
 				tResult.Error = "Not logged in";
-			} else if (method == HttpMethod.POST) {
-				tResult.Text = "{\"id\":\"" + query.GetHashCode () + "\"}";
-			} else {
+			} else if (method == HttpMethod.GET && query.Contains ("fields=")) {
 				JsonObject tAnswer = new JsonObject ();
-				string tFields = query.Contains ("fields=") ? query.Substring (query.IndexOf ("fields=") + 7) : "id,name";
+				string tFields = query.Substring (query.IndexOf ("fields=") + 7);
 				foreach (string tField in tFields.Split (','))
 					tAnswer [tField] = mAccount [tField] == null ? null : mAccount [tField].DeepClone ();
 				tResult.Text = tAnswer.ToJsonString ().Replace ("/", "\\/");
