@@ -54,7 +54,7 @@ public class OnlineTests : EngineTest
 
 	static string[] TableRows ()
 	{
-		return Find ("TableView(Clone)").GetComponentsInChildren<CFBCell> ().Select (c => c._Textfield3.text + " " + c._Textfield1.text + " " + c._Textfield2.text).ToArray ();
+		return Find ("TableView(Clone)").GetComponentsInChildren<CFBCell> (false).Select (c => c._Textfield3.text + " " + c._Textfield1.text + " " + c._Textfield2.text).ToArray ();
 	}
 
 	[Fact]
@@ -180,7 +180,7 @@ public class OnlineTests : EngineTest
 		Click (50, 280);
 		Send ("OnlineSocialHandler", "FriendCells");
 		EngineHost.Step ();
-		CFBFriendListCell[] tCells = Find ("TableView(Clone)").GetComponentsInChildren<CFBFriendListCell> ();
+		CFBFriendListCell[] tCells = Find ("TableView(Clone)").GetComponentsInChildren<CFBFriendListCell> (false);
 		Assert.Equal (new[] { "Ann50", "Bob10", "Cid0" }, tCells.Take (3).Select (c => c._Textfield1.text + c._Textfield2.text));
 		EngineHost.MouseDown (new Vector2 (592, 374));
 		EngineHost.Step ();
