@@ -32,7 +32,7 @@ public class AutoDestruct : MonoBehaviour {
 	if(isAlpha)
 	   {
         Color _color = GetComponent<Renderer>().material.color;
-        _color.a -= 1;
+        _color.a -= Time.deltaTime;
         GetComponent<Renderer>().material.color = _color;
       }
 }

@@ -23,6 +23,7 @@ public class BarAnimation : MonoBehaviour {
 	/// the bar itself, so a bar cannot be shown again after it exits.
 	/// </summary>
 	public void ExitAnimation() {
+		StopActions();
 		mAnimationObject = new GameObject ();
 		mAnimationObject.name = "Trial animation";
 		Vector3 pos = gameObject.transform.localScale;

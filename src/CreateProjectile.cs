@@ -6,6 +6,7 @@ public class CreateProjectile : MonoBehaviour {
 	public GameObject ProjectileObj;
 	public float time;
 	InputManager _inputManager;
+	bool _isSwinging;
 	// Use this for initialization
 	void Start () {
 		// An object named "GameManager" with an InputManager must exist when Start runs.
@@ -14,10 +15,15 @@ public class CreateProjectile : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		// One projectile a swing: only the first frame of the capture starts it.
 		if(_inputManager.GetInputStatus() == InputManager.InputStatus.capturingSwing)
 		{
-			StartCoroutine (createProjectile ());
+			if(!_isSwinging)
+				StartCoroutine (createProjectile ());
+			_isSwinging = true;
 		}
+		else
+			_isSwinging = false;
 	}
 
 	IEnumerator createProjectile()

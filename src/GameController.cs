@@ -592,6 +592,9 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public void GameOver ()
 	{
+        // A boss warning still pending spawns no boss after the game ends.
+        CancelInvoke("HideWarningText");
+        warningLabel.gameObject.SetActive(false);
         GameObject[] bosses = GameObject.FindGameObjectsWithTag("Boss");
         foreach (GameObject bossPlane in bosses)
         {

@@ -18,8 +18,11 @@ public class ImageLoader: MonoBehaviour
 	{
 		WWW www = new WWW(url);
 		yield return www;
-		//loads the item from the URL
-		this.gameObject.GetComponent<GUITexture>().texture = www.texture;
-		
+		//loads the item from the URL; a failed download keeps the current texture
+		if (string.IsNullOrEmpty(www.error))
+			this.gameObject.GetComponent<GUITexture>().texture = www.texture;
+		else
+			Debug.Log(www.error);
+		www.Dispose();
 	}
 }

@@ -23,10 +23,10 @@ public class LevelAssetHandler : MonoBehaviour {
 	{
 		if(x == true)
 		{
-			iscleared = false;
+			iscleared = true;
 		}
 		else
-			iscleared = true;
+			iscleared = false;
 	}
 
 	// Update is called once per frame

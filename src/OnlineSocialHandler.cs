@@ -160,6 +160,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 		// Status 0 makes the next init start a fresh login.
 		PlayerPrefs.SetInt ("LoggedInStatus", 0);
 		FB.LogOut ();
+		mbLoginDetails = false;
 		OnlineInterfaceHandler.Instance.Receiver ("Logged Out", eONLINE_REQ_TYPE.LOGOUT , null);
 
 		while (App_FriendsList_Data.Count > 0) {
@@ -316,6 +317,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 		tex.Apply ();
 	
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy (tex);
 		var wwwForm = new WWWForm();
 		wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");
 		wwwForm.AddField("message", "herp derp.  I did a thing!  Did I do this right?");
@@ -410,6 +412,8 @@ public class OnlineSocialHandler : MonoBehaviour {
 		// the third entry gets rank 3. An ID that is neither the user nor an app friend adds no
 		// row but still uses up a rank number.
 		IList<UserData> TopFriendData = new List<UserData> ();
+		// A ranking without the user leaves no rank from an earlier one.
+		Current_User_Data._UserRank = 0;
 
 		for (int SFND = 0; SFND < Sorted_List_of_Friends.Count; SFND++) {
 
@@ -439,8 +443,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 				ListData._UserScore = Sorted_List_of_Friends [SFND]._Score;
 				ListData._UserName = Current_User_Data._UserName;
 				ListData._UserRank = (SFND + 1);
-				// Stored on the user so SetCurrentUserRank, SetTopRanker and Set_List_of_N_Users
-				// can read it.
+				// Stored on the user so SetCurrentUserRank and SetTopRanker can read it.
 				Current_User_Data._UserRank = (SFND + 1);
 				TopFriendData.Add ( ListData );
 			}
@@ -473,15 +476,19 @@ public class OnlineSocialHandler : MonoBehaviour {
 	}
 		
 	/// <summary>
-	/// If the user's rank is at most N-1, the board is the top N. Otherwise it is the top N-3 plus
-	/// the entries at indices rank-2, rank-1 and rank (when present). For N=10 and rank 15 that is
-	/// indices 0–6, 13, 14 and 15.
+	/// The user's row is looked up by id (-1 if none): each ID skipped above the user puts it one
+	/// before index rank-1. If the row is at most N-2, the board is the top N. Otherwise it is the
+	/// top N-3 plus the rows before, at and after the user's (when present). For N=10 and row 14
+	/// that is rows 0–6, 13, 14 and 15.
 	/// </summary>
 	void Set_List_of_N_Users(int N, IList<UserData> Sorted_List_of_Friends) {
 		Debug.Log ("N == " + N);
 		IList<UserData> TopFriendData = new List<UserData> ();
+		int UserRow = Sorted_List_of_Friends.Count - 1;
+		while (UserRow >= 0 && Sorted_List_of_Friends [UserRow]._UserId != Current_User_Data._UserId)
+			UserRow--;
 
-		if (Current_User_Data._UserRank <= (N - 1)) {
+		if (UserRow <= (N - 2)) {
 			for (int UDF = 0; UDF < N && UDF < Sorted_List_of_Friends.Count; UDF++) {
 				TopFriendData.Add (Sorted_List_of_Friends [UDF]);
 			}
@@ -489,10 +496,10 @@ public class OnlineSocialHandler : MonoBehaviour {
 			for (int UDF = 0; UDF < (N - 3) && UDF < Sorted_List_of_Friends.Count; UDF++) {
 				TopFriendData.Add (Sorted_List_of_Friends [UDF]);
 			}
-			TopFriendData.Add (Sorted_List_of_Friends [Current_User_Data._UserRank - 2]);
-			TopFriendData.Add (Sorted_List_of_Friends [Current_User_Data._UserRank - 1]);
-			if (Sorted_List_of_Friends.Count > Current_User_Data._UserRank)
-				TopFriendData.Add (Sorted_List_of_Friends [Current_User_Data._UserRank]);
+			TopFriendData.Add (Sorted_List_of_Friends [UserRow - 1]);
+			TopFriendData.Add (Sorted_List_of_Friends [UserRow]);
+			if (Sorted_List_of_Friends.Count > UserRow + 1)
+				TopFriendData.Add (Sorted_List_of_Friends [UserRow + 1]);
 		}
 		OnlineInterfaceHandler.Instance.Receiver ( string.Empty , eONLINE_REQ_TYPE.GET_TOP_N_RANKING_LIST , TopFriendData );
 	}

@@ -142,7 +142,7 @@ public class PlayerController : MonoBehaviour
                 Mathf.Clamp(GetComponent<Rigidbody>().position.z, boundary.zMin, boundary.zMax)
             );
 
-            GetComponent<Rigidbody>().rotation = Quaternion.Euler(0.0f, 0.0f, moveHorizontal * speed * -tilt);
+            GetComponent<Rigidbody>().rotation = Quaternion.Euler(0.0f, 0.0f, movement.x * speed * -tilt);
         }
     }
 

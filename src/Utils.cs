@@ -60,7 +60,7 @@ public class Utils : MonoBehaviour {
     public static void FadeOut(GameObject component)
     {
         //start directly
-        FadeUiComponentAndAllChildren(component, 1f, 0.01f);
+        FadeUiComponentAndAllChildren(component, 1f, 0f);
         FadeUiComponentAndAllChildren(component, 0.01f, defaultAnimationDuration);
     }
 
@@ -69,20 +69,20 @@ public class Utils : MonoBehaviour {
     /// </summary>
     public static void FadeIn(GameObject component)
     {
-        FadeUiComponentAndAllChildren(component, 0.01f, 0.01f);
+        FadeUiComponentAndAllChildren(component, 0.01f, 0f);
         FadeUiComponentAndAllChildren(component, 1f, 0.2f);
     }
 
     public static void FadeOut(GameObject component, float duration)
     {
         //start directly
-        FadeUiComponentAndAllChildren(component, 1f, 0.01f);
+        FadeUiComponentAndAllChildren(component, 1f, 0f);
         FadeUiComponentAndAllChildren(component, 0.01f, duration);
     }
 
     public static void FadeIn(GameObject component, float duration)
     {
-        FadeUiComponentAndAllChildren(component, 0.01f, 0.01f);
+        FadeUiComponentAndAllChildren(component, 0.01f, 0f);
         FadeUiComponentAndAllChildren(component, 1f, duration);
     }
 

@@ -45,6 +45,8 @@ public class FreeKickTests : EngineTest
 		Assert.Equal (0, Count ("Projectile(Clone)"));
 		Wait (0.2f);
 		Near (Find ("ProjectileSpawner").transform.position, Find ("Projectile(Clone)").transform.position);
+		Wait (0.5f);
+		Assert.Equal (1, Count ("Projectile(Clone)"));
 	}
 
 	[Fact]
@@ -201,7 +203,7 @@ public class FreeKickTests : EngineTest
 		Wait (0.1f);
 		Material tGoal = Find ("GoalEffect(Clone)").GetComponent<Renderer> ().material;
 		Assert.Equal (1, tGoal.color.a);
-		Assert.True (Find ("WaveEffect(Clone)").GetComponent<Renderer> ().material.color.a < 1);
+		Assert.Equal (0.9f, Find ("WaveEffect(Clone)").GetComponent<Renderer> ().material.color.a, 3);
 		Find ("GoalEffect(Clone)").GetComponent<AutoDestruct> ().SetColor (1, 0, 0, 0.5f);
 		Assert.Equal (new Color (1, 0, 0, 0.5f), tGoal.GetColor ("_TintColor"));
 		Wait (2.8f);
@@ -231,7 +233,7 @@ public class FreeKickTests : EngineTest
 	}
 
 	[Fact]
-	public void BannerQualityAndChallengeText ()
+	public void BannerQualityLevelAssetsAndChallengeText ()
 	{
 		EffectHandler tBanner = Get<EffectHandler> ("Banner");
 		var tShown = new List<Texture> ();
@@ -250,6 +252,9 @@ public class FreeKickTests : EngineTest
 		EngineHost.SetScreen (321, 600);
 		tQuality.ChangeQuality ();
 		Assert.True (tQuality._gActivateObject[1].activeInHierarchy);
+
+		Send ("LevelAssets", "SetAssetCleared", true);
+		Assert.True (Get<LevelAssetHandler> ("LevelAssets").IsAssetCleared ());
 
 		Send ("Challenge", "SetText", "Hit the bar");
 		Assert.Equal ("Hit the bar", Get<GUIText> ("Challenge").text);

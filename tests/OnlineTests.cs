@@ -11,10 +11,10 @@ public class OnlineTests : EngineTest
 
 	public OnlineTests ()
 	{
-		// Ann (id 1) with app friends 2-7 (Bob's picture URL is long, Cid's short, Noé's has an escaped "&") and two friends without the app.
+		// Ann (id 1) with app friends 2-7 (Bob's picture URL is long, Cid's short, Noé's has an escaped "&"), Ivy with no id and two friends without the app.
 		string tFriends = string.Join (",", Friend ("2", "Bob", "true", Url + "pics\\/big\\/bob.png"), Friend ("3", "Cid", "true", "c\\/cid.png"),
 			Friend ("4", "Dee", "true", Url + "d.png"), Friend ("5", "Eve", "true", Url + "e.png"), Friend ("6", "Fay", "true", Url + "f.png"),
-			Friend ("7", "No\\u00e9 Gil", "true", Url + "g.png?a=1\\u0026b=2"), Friend ("8", "Gus", "false", Url + "h.png"), Friend ("9", "Hal", null, Url + "i.png"));
+			Friend ("7", "No\\u00e9 Gil", "true", Url + "g.png?a=1\\u0026b=2"), Friend ("", "Ivy", "true", Url + "j.png"), Friend ("8", "Gus", "false", Url + "h.png"), Friend ("9", "Hal", null, Url + "i.png"));
 		string tPath = Path.Combine (Path.GetTempPath (), "online-tests-account.json");
 		File.WriteAllText (tPath, "{\"id\":\"1\",\"name\":\"Ann\",\"picture\":{\"data\":{\"url\":\"" + Url + "ann.png\"}},\"friends\":{\"data\":[" + tFriends + "]}}");
 		FB.UseAccount (tPath);
@@ -62,7 +62,7 @@ public class OnlineTests : EngineTest
 	{
 		Login ();
 		Assert.Equal ("Ann", Social ().GetCurrentUserData ()._UserName);
-		Assert.Equal (new[] { "2", "3", "4", "5", "6", "7" }, Social ().GetAppFriendsData ().Select (u => u._UserId));
+		Assert.Equal (new[] { "2", "3", "4", "5", "6", "7", "" }, Social ().GetAppFriendsData ().Select (u => u._UserId));
 		Assert.Equal (new[] { "8", "9" }, Social ().GetNonAppFriendsData ().Select (u => u._UserId));
 		Assert.Equal ("http://127.0.0.1:9/pics/big/bob.png", Social ().GetAppFriendsData () [0]._UserImageURL);
 		Assert.Equal ("c/cid.png", Social ().GetAppFriendsData () [1]._UserImageURL);
@@ -201,6 +201,12 @@ public class OnlineTests : EngineTest
 		Click (155, 280);
 		Wait (0.1f);
 		Assert.Equal (new[] { " 1 Eve Score:90", " 2 Cid Score:70", " 5 Fay Score:20", " 6 Ann Score:15", " 7 Bob Score:10" }, TableRows ());
+
+		// Ivy, ranked 7 as "0" but given no row, puts Ann's row before index rank-1.
+		SetScores (0);
+		Click (155, 280);
+		Wait (0.1f);
+		Assert.Equal (new[] { " 1 Eve Score:90", " 2 Cid Score:70", " 6 Bob Score:10", " 8 Ann Score:0" }, TableRows ());
 	}
 
 	[Fact]

@@ -24,8 +24,9 @@ namespace FBKit
     public static JSONObject jsonObjectify(System.Object o)
     {
       JSONObject root = null;
-      // A null argument throws here, before any type check, so null values in lists or
-      // dictionaries cannot be encoded.
+      // A null value, also inside a list or dictionary, becomes a JSON null.
+      if (o == null)
+        return new JSONObject(JSONObject.Type.NULL);
       System.Type type = o.GetType();
 
       // Types are compared exactly, so subclasses of ArrayList or other dictionary types fall

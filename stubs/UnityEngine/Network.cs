@@ -40,6 +40,7 @@ namespace UnityEngine
 			});
 		}
 		public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(data);
+		public void Dispose() => data = new byte[0];
 	}
 
 	public class WWWForm
