@@ -19,22 +19,22 @@ public class BarAnimation : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Elastically shrinks the y scale to 0 over 0.2 s. StopActions1 then destroys the helper and
+	/// Elastically shrinks the y scale to 0 over 0.2 s. StopActionsAndDestroy then destroys the helper and
 	/// the bar itself, so a bar cannot be shown again after it exits.
 	/// </summary>
 	public void ExitAnimation() {
 		StopActions();
 		mAnimationObject = new GameObject ();
 		mAnimationObject.name = "Trial animation";
-		Vector3 pos = gameObject.transform.localScale;
+		Vector3 scale = gameObject.transform.localScale;
 		CScaleTo scaleTo = mAnimationObject.AddComponent<CScaleTo>();
-		scaleTo.actionWith(gameObject, new Vector2(pos.x, 0), 0.2f);
+		scaleTo.actionWith(gameObject, new Vector2(scale.x, 0), 0.2f);
 		
 		CEaseElastic _elastic = mAnimationObject.AddComponent<CEaseElastic>();
 		_elastic.actionWithAction(scaleTo, EaseType.EaseInOut);
 
 		CCallFunc _callSelf = mAnimationObject.AddComponent<CCallFunc>();
-		_callSelf.actionWithCallBack(StopActions1);
+		_callSelf.actionWithCallBack(StopActionsAndDestroy);
 
 		CSequence _seq = mAnimationObject.AddComponent<CSequence>();
 		_seq.actionWithActions(_elastic, _callSelf);
@@ -48,9 +48,9 @@ public class BarAnimation : MonoBehaviour {
 		StopActions();
 		mAnimationObject = new GameObject ();
 		mAnimationObject.name = "Trial animation";
-		Vector3 pos = gameObject.transform.localScale;
+		Vector3 scale = gameObject.transform.localScale;
 		CScaleTo scaleTo = mAnimationObject.AddComponent<CScaleTo>();
-		scaleTo.actionWith(gameObject, new Vector2(pos.x, 57f), 0.3f);
+		scaleTo.actionWith(gameObject, new Vector2(scale.x, 57f), 0.3f);
 		
 		CEaseElastic _elastic = mAnimationObject.AddComponent<CEaseElastic>();
 		_elastic.actionWithAction(scaleTo, EaseType.EaseInOut);
@@ -73,7 +73,7 @@ public class BarAnimation : MonoBehaviour {
 		}	
 	}
 
-	void StopActions1 () {
+	void StopActionsAndDestroy () {
 		if (mAnimationObject != null)
 		{	
 			GameObject.Destroy(mAnimationObject);
