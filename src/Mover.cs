@@ -45,7 +45,7 @@ public class Mover : MonoBehaviour
             float diffZ = towards.transform.position.z - gameObject.transform.position.z;
 
             // Atan of dx/dz gives the heading; velocity is negated so the shot travels toward
-            // negative z. 57.29578 converts radians to degrees.
+            // negative z.
             float angle = Mathf.Atan(diffX / diffZ);
 
             float velX = -Mathf.Sin(angle) * speed;
@@ -53,7 +53,7 @@ public class Mover : MonoBehaviour
 
             GetComponent<Rigidbody>().velocity = new Vector3(velX, 0.0f, velZ);
 
-            GetComponent<Rigidbody>().rotation = Quaternion.Euler(new Vector3(0.0f, 57.29578f * angle, 0.0f)); 
+            GetComponent<Rigidbody>().rotation = Quaternion.Euler(new Vector3(0.0f, Mathf.Rad2Deg * angle, 0.0f)); 
         }
 	}
 }
