@@ -21,14 +21,14 @@ public class ParticleEffectManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		instance = this;
-		_inputManager = GameObject.Find ("GameManager").GetComponent("InputManager") as InputManager;
+		_inputManager = GameObject.Find ("GameManager").GetComponent<InputManager> ();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 	}
 
-	public void GenerateParticle(ParticleEffectType particleType,Vector3 geneRationPoint)
+	public void GenerateParticle(ParticleEffectType particleType,Vector3 generationPoint)
 	{  
 		switch(particleType)
 		{
@@ -41,38 +41,38 @@ public class ParticleEffectManager : MonoBehaviour {
 			Instantiate(celeBrationParticle[1]);
             break;
 		case ParticleEffectType.Goal :
-			Instantiate (goalParticle, geneRationPoint, goalParticle.transform.rotation);
+			Instantiate (goalParticle, generationPoint, goalParticle.transform.rotation);
             break;
 		case ParticleEffectType.PoleHittingLeft :
 			// Keeps the hit's x and z but the prefab's height, and parents the effect to the pole
 			// collider so it moves with the post.
-			Vector3 geneRationPointLeft = new Vector3(geneRationPoint.x,poleLeftParticle.transform.position.y,geneRationPoint.z);
-			GameObject go = Instantiate (poleLeftParticle, geneRationPointLeft, poleLeftParticle.transform.rotation);
+			Vector3 generationPointLeft = new Vector3(generationPoint.x,poleLeftParticle.transform.position.y,generationPoint.z);
+			GameObject go = Instantiate (poleLeftParticle, generationPointLeft, poleLeftParticle.transform.rotation);
 			go.transform.parent = poleLeftCollider.transform;
             break;
 		case ParticleEffectType.PoleHittingRight :
-			Vector3 geneRationPointRight = new Vector3(geneRationPoint.x,poleRightParticle.transform.position.y,geneRationPoint.z);
-			GameObject g = Instantiate (poleRightParticle, geneRationPointRight, poleRightParticle.transform.rotation);
+			Vector3 generationPointRight = new Vector3(generationPoint.x,poleRightParticle.transform.position.y,generationPoint.z);
+			GameObject g = Instantiate (poleRightParticle, generationPointRight, poleRightParticle.transform.rotation);
 			g.transform.parent = poleRightCollider.transform;
             break;
         case ParticleEffectType.waveParticle:
-            Instantiate(waveParticle, geneRationPoint, waveParticle.transform.rotation);
+            Instantiate(waveParticle, generationPoint, waveParticle.transform.rotation);
             break;
         case ParticleEffectType.powerUpParticle:
             // Forces a fixed height. x2, x3 and x4 use prefabs 0, 1 and 2; any other power type
             // spawns nothing.
-            geneRationPoint.y = -18.53f;
+            generationPoint.y = -18.53f;
             {
 		    switch (SuddenDeath.instance.GetPowerType())
 		    {
 		        case SuddenDeath.PowerType.x2:
-                    Instantiate(powerUpparticle[0], geneRationPoint, powerUpparticle[0].transform.rotation);
+                    Instantiate(powerUpparticle[0], generationPoint, powerUpparticle[0].transform.rotation);
                 break;
 		        case SuddenDeath.PowerType.x3:
-                    Instantiate(powerUpparticle[1], geneRationPoint, powerUpparticle[1].transform.rotation);
+                    Instantiate(powerUpparticle[1], generationPoint, powerUpparticle[1].transform.rotation);
                 break;
 		        case SuddenDeath.PowerType.x4:
-                    Instantiate(powerUpparticle[2], geneRationPoint, powerUpparticle[2].transform.rotation);
+                    Instantiate(powerUpparticle[2], generationPoint, powerUpparticle[2].transform.rotation);
                 break;
 	        }    
             }
