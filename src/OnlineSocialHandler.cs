@@ -127,18 +127,18 @@ public class OnlineSocialHandler : MonoBehaviour {
 					LocalFriendData._UserImageURL = s.GetField ("picture").GetField ("data").GetField ("url").str;
 
 					// Drops any backslash from the URL, e.g. "a\b" becomes "ab".
-					string[] strKeyToValue = LocalFriendData._UserImageURL.Split('\\');
-					LocalFriendData._UserImageURL = string.Concat (strKeyToValue);
+					string[] urlParts = LocalFriendData._UserImageURL.Split('\\');
+					LocalFriendData._UserImageURL = string.Concat (urlParts);
 					LocalFriendData._UserScore = 0;
 					App_FriendsList_Data.Add (LocalFriendData);
 				}
 				else {
 					LocalFriendData._UserId = s.GetField ("id").str;
 					LocalFriendData._UserName = s.GetField ("name").str;
-					LocalFriendData._UserImageURL = s.GetField ("picture").GetField ("data").GetField ("url").str.ToString();
+					LocalFriendData._UserImageURL = s.GetField ("picture").GetField ("data").GetField ("url").str;
 
-					string[] strKeyToValue = LocalFriendData._UserImageURL.Split('\\');
-					LocalFriendData._UserImageURL = string.Concat (strKeyToValue);
+					string[] urlParts = LocalFriendData._UserImageURL.Split('\\');
+					LocalFriendData._UserImageURL = string.Concat (urlParts);
 					LocalFriendData._UserScore = 0;
 					Non_App_FriendsList_Data.Add (LocalFriendData);
 				}
@@ -265,7 +265,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 			OnlineInterfaceHandler.Instance.Receiver ("Invite", eONLINE_REQ_TYPE.INVITE_FRIENDS, null);
 
 			JSONObject j = new JSONObject (str);
-			string dest = j.GetField("title").str;
+			string title = j.GetField("title").str;
 			string msg = j.GetField("message").str;
 			string filter = j.GetField("filters").str;
 			string dataStr = j.GetField("data").str; 
@@ -273,12 +273,12 @@ public class OnlineSocialHandler : MonoBehaviour {
 			string toFriends = string.Empty;
 			string prePopFriendID = j.GetField("id").str;
 			string[] friendIds = toFriends == string.Empty ? null : toFriends.Split(',');
-			int? maxReipientsInt = null;
+			int? maxRecipientsInt = null;
 
 			if (j.GetField ("maxRecipients").str != string.Empty) {
-				maxReipientsInt = int.Parse (maxRecipients);
+				maxRecipientsInt = int.Parse (maxRecipients);
 			}
-			FB.AppRequest (msg, friendIds, filter, maxReipientsInt, dataStr, dest);
+			FB.AppRequest (msg, friendIds, filter, maxRecipientsInt, dataStr, title);
 		}
 		catch (System.Exception e) {
 			Debug.Log (e.ToString());
@@ -415,21 +415,21 @@ public class OnlineSocialHandler : MonoBehaviour {
 		// A ranking without the user leaves no rank from an earlier one.
 		Current_User_Data._UserRank = 0;
 
-		for (int SFND = 0; SFND < Sorted_List_of_Friends.Count; SFND++) {
+		for (int iSorted = 0; iSorted < Sorted_List_of_Friends.Count; iSorted++) {
 
-			if (Sorted_List_of_Friends [SFND]._ScoreUserId != Current_User_Data._UserId) {
+			if (Sorted_List_of_Friends [iSorted]._ScoreUserId != Current_User_Data._UserId) {
 
 				for (int iFD = 0; iFD < App_FriendsList_Data.Count; iFD++) {
 
-					if (Sorted_List_of_Friends [SFND]._ScoreUserId == App_FriendsList_Data [iFD]._UserId) {
+					if (Sorted_List_of_Friends [iSorted]._ScoreUserId == App_FriendsList_Data [iFD]._UserId) {
 
 						UserData ListData = new UserData ();
 
 						ListData._UserId = App_FriendsList_Data [iFD]._UserId;
 						ListData._UserImageURL = App_FriendsList_Data [iFD]._UserImageURL;
-						ListData._UserScore = Sorted_List_of_Friends [SFND]._Score;
+						ListData._UserScore = Sorted_List_of_Friends [iSorted]._Score;
 						ListData._UserName = App_FriendsList_Data [iFD]._UserName;
-						ListData._UserRank = (SFND + 1);
+						ListData._UserRank = (iSorted + 1);
 
 						TopFriendData.Add ( ListData );
 
@@ -440,11 +440,11 @@ public class OnlineSocialHandler : MonoBehaviour {
 				UserData ListData = new UserData ();
 				ListData._UserId = Current_User_Data._UserId;
 				ListData._UserImageURL = Current_User_Data._UserImageURL;
-				ListData._UserScore = Sorted_List_of_Friends [SFND]._Score;
+				ListData._UserScore = Sorted_List_of_Friends [iSorted]._Score;
 				ListData._UserName = Current_User_Data._UserName;
-				ListData._UserRank = (SFND + 1);
+				ListData._UserRank = (iSorted + 1);
 				// Stored on the user so SetCurrentUserRank and SetTopRanker can read it.
-				Current_User_Data._UserRank = (SFND + 1);
+				Current_User_Data._UserRank = (iSorted + 1);
 				TopFriendData.Add ( ListData );
 			}
 		}
@@ -489,12 +489,12 @@ public class OnlineSocialHandler : MonoBehaviour {
 			UserRow--;
 
 		if (UserRow <= (N - 2)) {
-			for (int UDF = 0; UDF < N && UDF < Sorted_List_of_Friends.Count; UDF++) {
-				TopFriendData.Add (Sorted_List_of_Friends [UDF]);
+			for (int iRow = 0; iRow < N && iRow < Sorted_List_of_Friends.Count; iRow++) {
+				TopFriendData.Add (Sorted_List_of_Friends [iRow]);
 			}
 		} else {
-			for (int UDF = 0; UDF < (N - 3) && UDF < Sorted_List_of_Friends.Count; UDF++) {
-				TopFriendData.Add (Sorted_List_of_Friends [UDF]);
+			for (int iRow = 0; iRow < (N - 3) && iRow < Sorted_List_of_Friends.Count; iRow++) {
+				TopFriendData.Add (Sorted_List_of_Friends [iRow]);
 			}
 			TopFriendData.Add (Sorted_List_of_Friends [UserRow - 1]);
 			TopFriendData.Add (Sorted_List_of_Friends [UserRow]);
