@@ -27,7 +27,7 @@ public class TestOnline : MonoBehaviour {
 			}
 
 			if (mTableview == null) {
-				mTableview =(GameObject) Instantiate (_TableView);
+				mTableview = Instantiate (_TableView);
 			}
 			// Each row stores Score as a string and Installed as true. The printed array is passed
 			// with 0 as the second argument.
@@ -68,13 +68,13 @@ public class TestOnline : MonoBehaviour {
 		string filter = "[\"all\",\"app_users\",\"app_non_users\"]";
 		string data = "{\"Life\":\"10\"}";
 		// maxRecipients is sent as a string, not a number.
-		string maxRecepients = "150";
+		string maxRecipients = "150";
 		string ids = "";
 		
 		FBKit.JSONObject tDialogData = new JSONObject ();
 		tDialogData.AddField ("message", message);
 		tDialogData.AddField ("filters", filter);
-		tDialogData.AddField ("maxRecipients", maxRecepients);
+		tDialogData.AddField ("maxRecipients", maxRecipients);
 		tDialogData.AddField ("title", title);
 		tDialogData.AddField ("data", data);
 		tDialogData.AddField ("id", ids);
