@@ -698,7 +698,6 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void UpdateInfo(string message)
     {
-        string recordingString = message;
         string text = string.Empty;
         for (int i = 1; i < previousMessages.Length; i++)
         {
@@ -709,8 +708,8 @@ public class GameController : MonoBehaviour
                 text += previousMessages[i] + "\n";
             }
         }
-        previousMessages[previousMessages.Length - 1] = recordingString;
-        text += recordingString;
+        previousMessages[previousMessages.Length - 1] = message;
+        text += message;
         debugInfoBox.text = text;
         Debug.Log(debugInfoBox.text);
 
