@@ -40,15 +40,11 @@ public class EffectHandler : MonoBehaviour {
 
 	private void ChangeTexture()
 	{
-		bool 
-		tTrueValue = true;
-		bool
-		tStates = mStates;
 		// Changes the material's mainTexture itself, so every renderer sharing _mSportsBanner
 		// changes together.
-		switch (tStates) {
+		switch (mStates) {
 		case false:
-			mStates = tTrueValue;
+			mStates = true;
 			_mSportsBanner.mainTexture = _OffTexture;
 			break;
 		case true:
