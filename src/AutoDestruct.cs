@@ -41,8 +41,7 @@ public class AutoDestruct : MonoBehaviour {
     {   
      // The material needs a _TintColor property. Renderer.material gives this renderer its own
      // material copy.
-     Color _color = GetComponent<Renderer>().material.GetColor("_TintColor");   
-     _color = new Color(r,g,b,a);   
+     Color _color = new Color(r,g,b,a);   
      GetComponent<Renderer>().material.SetColor("_TintColor", _color);  
     }
 }
