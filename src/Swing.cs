@@ -20,10 +20,9 @@ public class Swing : MonoBehaviour {
 		if(Mathf.Abs(currentSwing) < Mathf.Abs(_inputManager.GetTargetSwing())){
 			Vector3 velocity = ball.GetComponent<Rigidbody>().velocity;
 			velocity.y = 0;
-			Vector3 sideway = Vector3.zero;
 			// Flat velocity turned 90 degrees about up gives the sideways direction; vertical
 			// speed is put back afterwards.
-			sideway = Quaternion.AngleAxis(90,Vector3.up) * velocity;
+			Vector3 sideway = Quaternion.AngleAxis(90,Vector3.up) * velocity;
 			sideway = currentSwing * sideway.normalized;
 			velocity = velocity + sideway;
 			velocity.y = ball.GetComponent<Rigidbody>().velocity.y;
