@@ -149,7 +149,7 @@ public class PlayerController : MonoBehaviour
     public void IncreaseWeaponLevel()
     {
         // Capped at 3, so upgrades past the second have no effect beyond the sound.
-        weaponLevel = Mathf.Clamp(weaponLevel += 1, 1, 3);
+        weaponLevel = Mathf.Clamp(weaponLevel + 1, 1, 3);
         AudioSource.PlayClipAtPoint(weaponUpgradeSound, Camera.main.transform.position);        
     }
 
