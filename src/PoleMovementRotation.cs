@@ -12,9 +12,9 @@ public class PoleMovementRotation : MonoBehaviour {
 		rotaionSpeed;
 	public GameObject _pole;
 	/// <summary>
-	/// Starts as right (0), so the pole first moves toward +x.
+	/// Starts as right, so the pole first moves toward +x.
 	/// </summary>
-	MovementType movementType = new MovementType();
+	MovementType movementType = MovementType.right;
 
 	public static PoleMovementRotation instance;
 	// Use this for initialization

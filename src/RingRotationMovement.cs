@@ -10,7 +10,7 @@ public class RingRotationMovement : MonoBehaviour {
 	public bool _isRotation,
 	        _ismovement;
 
-	public MovementType movementType = new MovementType();
+	public MovementType movementType = MovementType.right;
 
 	/// <summary>
 	/// Bounds on world x, while movement runs along local up.

@@ -11,7 +11,7 @@ public class SkillShots : MonoBehaviour {
 	}
 	public GameObject[] _HittheBar,_PassThroughRings,_NoswingStorm,_DodgeShoot;
 
-	public Category _cateGory = new Category();
+	public Category _cateGory = Category.none;
 
 	private GameManager _gameManager;
 	private InputManager _inputManager;

@@ -6,7 +6,7 @@ public class WingMovement : MonoBehaviour {
 		right,
 		left
 	}
-	public MovementType movementType  = new MovementType();
+	public MovementType movementType  = MovementType.right;
 	public bool _ismovement = false;
 	public float movementSpeed;
 	public float rightRestriction,leftRestriction;
