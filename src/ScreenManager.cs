@@ -25,7 +25,7 @@ public class ScreenManager : MonoBehaviour {
 		{
 			if(tPrefab.name == pScreenName)
 			{
-				GameObject tScreen = (GameObject)Instantiate(tPrefab);
+				GameObject tScreen = Instantiate(tPrefab);
 				GUIItemsManager tManager = tScreen.GetComponent<GUIItemsManager>();
 				if(tManager != null)
 				{

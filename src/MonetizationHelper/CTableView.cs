@@ -37,7 +37,7 @@ namespace MonetizationHelper{
 		public void addCellOfType(int pType, string pJSONString)
 		{
 			CellDataStruct tCellData = _CellTypes[pType];
-			GameObject tCell = (GameObject)Instantiate(tCellData._CellPrefab);
+			GameObject tCell = Instantiate(tCellData._CellPrefab);
 			tCell.transform.parent = transform;
 			mHeight += tCellData._CellSpacingTop;
 			tCell.transform.localPosition = tCellData._Offset + new Vector3(0, -mHeight, 0);
