@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The free-kick ball game's jobs (issue 6).
+// The free-kick ball game.
 public class FreeKickTests : EngineTest
 {
 	public FreeKickTests ()

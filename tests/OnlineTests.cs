@@ -4,7 +4,7 @@ using Facebook.Unity;
 using UnityEngine;
 using Xunit;
 
-// The online jobs through the Online scene's IMGUI buttons, signed in with a test account.
+// The online requests through the Online scene's IMGUI buttons, signed in with a test account.
 public class OnlineTests : EngineTest
 {
 	const string Url = "http:\\/\\/127.0.0.1:9\\/";

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The plane shooter's jobs (issue 3).
+// The plane shooter.
 public class ShooterTests : EngineTest
 {
 	public ShooterTests ()
