@@ -114,9 +114,7 @@ public class OnlineSocialHandler : MonoBehaviour {
 
 				UserData LocalFriendData = new UserData ();
 				bool blnInstalled = false;
-				JSONObject blnInstalledObj = null;
-
-				blnInstalledObj = s.GetField ("installed");
+				JSONObject blnInstalledObj = s.GetField ("installed");
 				if (blnInstalledObj != null) {
 					blnInstalled = blnInstalledObj.b;
 				}
