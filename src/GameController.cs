@@ -365,11 +365,9 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public void TogglePause()
 	{
-		float timeSave = Time.timeScale;
-
 		AudioListener.pause = !AudioListener.pause;
 
-		Time.timeScale = (timeSave == 1) ? 0 : 1;
+		Time.timeScale = (Time.timeScale == 1) ? 0 : 1;
 	}
 
     public void PauseGame()
