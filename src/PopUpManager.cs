@@ -44,9 +44,9 @@ public class PopUpManager : MonoBehaviour {
 	
 	}
 
-	public void CreatePopUp (PopUpType powerUpType)
+	public void CreatePopUp (PopUpType popUpType)
 	{
-		switch (powerUpType) {
+		switch (popUpType) {
 		
 
 		case PopUpType.great:
