@@ -15,10 +15,10 @@ namespace MonetizationHelper
             { 
                 if (mInstance == null)
                 {
-                    GameObject pScoreHandlerObj = new GameObject();
-                    pScoreHandlerObj.name = "AchievementHandler Instance";
+                    GameObject pAchHandlerObj = new GameObject();
+                    pAchHandlerObj.name = "AchievementHandler Instance";
 
-                    mInstance = pScoreHandlerObj.AddComponent<AchHandlerImplementation >();
+                    mInstance = pAchHandlerObj.AddComponent<AchHandlerImplementation >();
                 }
                 return mInstance;
             }

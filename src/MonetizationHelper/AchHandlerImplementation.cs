@@ -27,11 +27,11 @@ namespace MonetizationHelper{
 			} 
 			else 
 			{
-				TextAsset tScoreRule = (TextAsset)Resources.Load(mFileName, typeof(TextAsset));
+				TextAsset tTextAsset = (TextAsset)Resources.Load(mFileName, typeof(TextAsset));
 
-				if (tScoreRule != null) 
+				if (tTextAsset != null) 
 				{
-					fileData = tScoreRule.text;
+					fileData = tTextAsset.text;
 					InitializeAllAchievements (fileData);
 				}
 				else
@@ -148,11 +148,11 @@ namespace MonetizationHelper{
 			} 
 			else 
 			{
-				TextAsset tScoreRule = (TextAsset)Resources.Load(mFileName, typeof(TextAsset));
+				TextAsset tTextAsset = (TextAsset)Resources.Load(mFileName, typeof(TextAsset));
 
-				if (tScoreRule != null) 
+				if (tTextAsset != null) 
 				{
-					fileData = tScoreRule.text;
+					fileData = tTextAsset.text;
 					InitializeAllAchievements (fileData);
 				}
 				else
