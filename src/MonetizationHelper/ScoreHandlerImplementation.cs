@@ -5,12 +5,12 @@ using FBKit;
 
 
 /// <summary>
-/// MonetizationhHelper ScoreHandlerImplementation.cs
+/// MonetizationHelper ScoreHandlerImplementation.cs
 /// </summary>
 namespace MonetizationHelper
 {
      /// <summary>
-     /// MonetizationhHelper ScoreHandlerImplementation.cs class does all the functions for local highscores like load,save,send.
+     /// MonetizationHelper ScoreHandlerImplementation.cs class does all the functions for local highscores like load,save,send.
      /// </summary> 
     public class ScoreHandlerImplementation : MonoBehaviour
     {
@@ -24,7 +24,7 @@ namespace MonetizationHelper
         mJSONObject;
 
         /// <summary>
-        /// Awake this method.
+        /// Loads the saved leaderboards, or the bundled default.
         /// </summary> 
         private void Awake()
         {
@@ -58,7 +58,7 @@ namespace MonetizationHelper
         }
 
     /// <summary>
-    /// InitializeLeaderboards allows initialize the LeaderBoards.
+    /// Replaces all leaderboards with the given data.
     /// </summary>
     public void InitializeLeaderboards(string pLeaderboardData)
     {
@@ -82,7 +82,7 @@ namespace MonetizationHelper
     }
 
     /// <summary>
-    /// Get Score data for m Score data.
+    /// Returns the named leaderboard as printed JSON.
     /// </summary>
     public string GetScoreDataFor(string pLeaderBoard)
     {
@@ -98,7 +98,7 @@ namespace MonetizationHelper
     }
 
     /// <summary>
-    /// Posts the score for m Score data.
+    /// Posts the score to the named leaderboard.
     /// </summary>
     public void PostScore(int pScore,string pLeaderBoardName)
     {
